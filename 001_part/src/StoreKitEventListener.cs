@@ -1,0 +1,2 @@
+using Prime31;
+public class StoreKitEventListener : UnityEngine.MonoBehaviour {}
