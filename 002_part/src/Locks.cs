@@ -21,6 +21,8 @@ public class Locks : MonoBehaviour
 	[NonSerialized]
 	public static Store store = Store.GooglePlay;
 	[NonSerialized]
+	public static Platform platform = Platform.Mobile;
+	[NonSerialized]
 	public static Quality quality = Quality.Highest;
 	[NonSerialized]
 	public static int coins = default(int);

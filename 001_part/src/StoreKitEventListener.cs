@@ -1,2 +1,0 @@
-using Prime31;
-public class StoreKitEventListener : UnityEngine.MonoBehaviour {}

@@ -1,0 +1,4 @@
+public enum Device
+{
+	iPad, iPhone, AndroidTablet, AndroidPhone
+}

@@ -1,0 +1,4 @@
+public enum Quality
+{
+	Lowest, Low, Medium, High, Highest
+}

@@ -1,0 +1,4 @@
+public enum Store
+{
+	GooglePlay, Amazon, iOS
+}

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using Launcher;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Drives the start as a person would: boot, touches by element name, frames; keeps the log.
+static class Play
+{
+	public static readonly List<string> log = new List<string>();
+
+	public static void Boot(bool debug = false, string prefs = null)
+	{
+		log.Clear();
+		Host.log = log.Add;
+		Program.Start(debug, prefs);
+		Host.log = log.Add;
+	}
+
+	// Boots with these prefs already saved, as a later run of the game finds them.
+	public static void BootWith(params (string key, object value)[] prefs)
+	{
+		string file = System.IO.Path.GetTempFileName();
+		PlayerPrefs.Open(file);
+		foreach ((string key, object value) in prefs)
+			if (value is int i) PlayerPrefs.SetInt(key, i); else PlayerPrefs.SetString(key, (string)value);
+		PlayerPrefs.Save();
+		Boot(false, file);
+	}
+
+	public static void Tap(string name) { Assert.True(Program.Tap(name), name + " is not on screen"); }
+	public static bool Shown(string name) { return Program.Element(name); }
+	public static void Run(params string[] commands) { foreach (string c in commands) Program.Execute(c); }
+	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+	public static Locks Locks { get { return Find<Locks>("Locks"); } }
+	public static string Level { get { return Application.loadedLevelName; } }
+	public static void NoErrors() { Assert.Empty(Host.errors); }
+}
