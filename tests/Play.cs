@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Launcher;
 using UnityEngine;
 using Xunit;
@@ -32,7 +33,7 @@ static class Play
 	public static void Tap(string name) { Assert.True(Program.Tap(name), name + " is not on screen"); }
 	public static bool Shown(string name) { return Program.Element(name); }
 	public static void Run(params string[] commands) { foreach (string c in commands) Program.Execute(c); }
-	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+	public static T Find<T>(string name) where T : Component { return Host.Objects().First(go => go.name == name).GetComponent<T>(); }
 	public static Locks Locks { get { return Find<Locks>("Locks"); } }
 	public static string Level { get { return Application.loadedLevelName; } }
 	public static void NoErrors() { Assert.Empty(Host.errors); }
