@@ -23,7 +23,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, float>> toDestroy = new List<KeyValuePair<Object, float>>();
-		static readonly List<Action> later = new List<Action>();
+		static readonly List<KeyValuePair<float, Action>> later = new List<KeyValuePair<float, Action>>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static string levelToLoad;
 		static float fixedAccumulator;
@@ -103,9 +103,9 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.BeginFrame(frameStep);
-			Action[] answers = later.ToArray();
-			later.Clear();
-			foreach (Action a in answers) Guard(a);
+			List<KeyValuePair<float, Action>> due = later.FindAll(p => p.Key <= Time.realtimeSinceStartup + 1e-5f);
+			later.RemoveAll(due.Contains);
+			foreach (KeyValuePair<float, Action> p in due) Guard(p.Value);
 
 			List<MonoBehaviour> scripts = Live();
 			foreach (MonoBehaviour mb in scripts)
@@ -133,8 +133,8 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
-		// Runs an action at the start of the next frame: how a plug-in answers later.
-		public static void Later(Action action) { later.Add(action); }
+		// Runs an action at the start of the first frame that much real time later: how a plug-in answers.
+		public static void Later(float seconds, Action action) { later.Add(new KeyValuePair<float, Action>(Time.realtimeSinceStartup + seconds, action)); }
 
 		public static void ApplicationPause(bool pause)
 		{

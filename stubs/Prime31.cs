@@ -2,7 +2,7 @@
 // GooglePurchase, GoogleSkuInfo; Amazon: AmazonIAP, AmazonIAPManager, AmazonReceipt) and
 // Prime31.MonoBehaviourGUI. There is no store here, so it answers unpaid: a purchase fails with an
 // error saying it was not paid, an inventory or purchase-updates query succeeds with nothing
-// owned. Answers come on the next frame, never inside the call. The key is taken as given and
+// owned. Answers come a second later, never inside the call. The key is taken as given and
 // checked by nothing. The events are public static delegates, so a test can play a store.
 using System;
 using System.Collections.Generic;
@@ -30,16 +30,18 @@ public static class GoogleIABManager
 
 public static class GoogleIAB
 {
+	internal const float answerDelay = 1f;
+
 	public static void init(string publicKey) { }
 
 	public static void queryInventory(string[] skus)
 	{
-		Host.Later(() => { if (GoogleIABManager.queryInventorySucceededEvent != null) GoogleIABManager.queryInventorySucceededEvent(new List<GooglePurchase>(), new List<GoogleSkuInfo>()); });
+		Host.Later(answerDelay, () => { if (GoogleIABManager.queryInventorySucceededEvent != null) GoogleIABManager.queryInventorySucceededEvent(new List<GooglePurchase>(), new List<GoogleSkuInfo>()); });
 	}
 
 	public static void purchaseProduct(string sku, string developerPayload)
 	{
-		Host.Later(() => { if (GoogleIABManager.purchaseFailedEvent != null) GoogleIABManager.purchaseFailedEvent("Purchase of " + sku + " not paid: there is no store here"); });
+		Host.Later(answerDelay, () => { if (GoogleIABManager.purchaseFailedEvent != null) GoogleIABManager.purchaseFailedEvent("Purchase of " + sku + " not paid: there is no store here"); });
 	}
 }
 
@@ -62,11 +64,11 @@ public static class AmazonIAP
 
 	public static void initiatePurchaseRequest(string sku)
 	{
-		Host.Later(() => { if (AmazonIAPManager.purchaseFailedEvent != null) AmazonIAPManager.purchaseFailedEvent("Purchase of " + sku + " not paid: there is no store here"); });
+		Host.Later(GoogleIAB.answerDelay, () => { if (AmazonIAPManager.purchaseFailedEvent != null) AmazonIAPManager.purchaseFailedEvent("Purchase of " + sku + " not paid: there is no store here"); });
 	}
 
 	public static void initiatePurchaseUpdatesRequest()
 	{
-		Host.Later(() => { if (AmazonIAPManager.purchaseUpdatesRequestSuccessfulEvent != null) AmazonIAPManager.purchaseUpdatesRequestSuccessfulEvent(new List<string>(), new List<AmazonReceipt>()); });
+		Host.Later(GoogleIAB.answerDelay, () => { if (AmazonIAPManager.purchaseUpdatesRequestSuccessfulEvent != null) AmazonIAPManager.purchaseUpdatesRequestSuccessfulEvent(new List<string>(), new List<AmazonReceipt>()); });
 	}
 }

@@ -66,6 +66,11 @@ public class AirplaneStoreKitManager : Prime31.MonoBehaviourGUI
 		{
 			GoogleIAB.init(key);
 		}
+		else
+		{
+			AmazonIAPManager.purchaseSuccessfulEvent += purchaseSuccessfulEvent;
+			AmazonIAPManager.purchaseFailedEvent += purchaseFailedEvent;
+		}
 	}
 	
 	private void RestorePurchases(GameObject restoreNotify)
