@@ -108,7 +108,8 @@ namespace Launcher
 			GUIElement e = Element(name);
 			if (!e) { Host.log("no element " + name + " on screen"); return false; }
 			Rect r = e.GetScreenRect();
-			Vector2 p = new Vector2(r.x + (x + 1) / 2 * r.width, r.y + (y + 1) / 2 * r.height);
+			// the far edges lie just outside a rectangle, so an offset of 1 touches just inside them
+			Vector2 p = new Vector2(r.x + Mathf.Min((x + 1) / 2 * r.width, r.width - 0.01f), r.y + Mathf.Min((y + 1) / 2 * r.height, r.height - 0.01f));
 			Input.touches = Append(Input.touches, new Touch { fingerId = nextFinger++, position = p, phase = TouchPhase.Began });
 			Host.Frame();
 			return true;
@@ -142,6 +143,26 @@ namespace Launcher
 				GUIText text = go.GetComponent<GUIText>();
 				if (text && text.enabled && !string.IsNullOrEmpty(text.text)) s.Append("\n  " + go.name + " \"" + text.text + "\"");
 			}
+			GameObject settings = GameObject.Find("Settings");
+			if (settings) s.Append(ShowGame(settings.GetComponent<Settings>()));
+			return s.ToString();
+		}
+
+		// In the game: the plane, the dials' angles and the camera in use.
+		static string ShowGame(Settings settings)
+		{
+			StringBuilder s = new StringBuilder();
+			PlaneMovement plane = settings.target ? settings.target.GetComponent<PlaneMovement>() : null;
+			if (plane && plane.gameObject.activeInHierarchy)
+				s.Append("\n  plane " + plane.name + " at " + plane.transform.position + " heading " + plane.transform.eulerAngles.y.ToString("F0") + " pitch " + plane.transform.eulerAngles.x.ToString("F0") + " speed " + plane.speed.ToString("F0") + (plane.grounded ? " on the ground" : " in the air"));
+			foreach (GameObject dial in new[] { settings.speedScript, settings.altitudeFastScript, settings.altitudeSlowScript, settings.directionScript, settings.missionScript, settings.missionScript2 })
+				if (dial.activeInHierarchy) s.Append("\n  dial " + dial.name + " " + dial.transform.localEulerAngles.z.ToString("F0"));
+			if (settings.crashed) s.Append("\n  crashed");
+			foreach (GameObject go in Host.Objects())
+				if (go.activeInHierarchy && go.name.EndsWith("Explosion(Clone)")) s.Append("\n  " + go.name + " at " + go.transform.position);
+			foreach (Camera c in settings.cameras)
+				if (c.gameObject.activeInHierarchy) s.Append("\n  camera " + c.name);
+			s.Append("\n  time scale " + Time.timeScale);
 			return s.ToString();
 		}
 	}

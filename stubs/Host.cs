@@ -56,9 +56,10 @@ namespace UnityEngine
 		// Assets are made inside this call, so that their scripts do not wake.
 		public static void BuildAssets(Action build)
 		{
+			bool was = building;
 			building = true;
 			try { build(); }
-			finally { building = false; }
+			finally { building = was; }
 		}
 
 		public static void RegisterAsset(string name, Object asset)

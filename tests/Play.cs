@@ -30,6 +30,25 @@ static class Play
 		Boot(false, file);
 	}
 
+	// A mission chosen as the mission screen chooses it, then the game scene loaded and started.
+	public static Settings Mission(int from, int to, int plane = 0, string environment = "day", params (string key, object value)[] prefs)
+	{
+		BootWith(prefs.Append(("optionenvironment", environment)).ToArray());
+		Game.takeoffAirport = from;
+		Game.destinationAirport = to;
+		Game.missionReward = 100;
+		Game.lastPlaneLocation = false;
+		Settings.planeIndex = plane;
+		Application.LoadLevel("game");
+		Run("wait 0.1");
+		return Find<Settings>("Settings");
+	}
+
+	public static PlaneMovement Plane { get { return Find<Settings>("Settings").target.GetComponent<PlaneMovement>(); } }
+
+	// Full throttle, off the ground and climbing, then level at about 40 units.
+	public static void TakeOff() { Run("hold joystick1 0 1", "release", "wait 6", "hold joystick2 0 -0.3", "wait 1", "release", "wait 5"); }
+
 	public static void Tap(string name) { Assert.True(Program.Tap(name), name + " is not on screen"); }
 	public static bool Shown(string name) { return Program.Element(name); }
 	public static void Run(params string[] commands) { foreach (string c in commands) Program.Execute(c); }

@@ -16,7 +16,7 @@ public class MissionScript : MonoBehaviour {
 		if((Game.destinationAirport >0)){
 			destination = GameObject.Find("Airport" + Game.destinationAirport + "SafeLandingZone");
 		}
-		Behaviour w = (Behaviour)GetComponent("UITexture");
+		Behaviour w = (Behaviour)GetComponent("GUITexture");
 		if(Locks.device == Device.AndroidTablet || Locks.device == Device.iPad){
 			if(outlinedIndicator){
 				w.enabled = false;
