@@ -148,6 +148,13 @@ namespace Launcher
 			return s.ToString();
 		}
 
+		static int Count(string prefab)
+		{
+			int n = 0;
+			foreach (GameObject go in Host.Objects()) if (go.activeInHierarchy && go.name.StartsWith(prefab) && go.name.EndsWith("(Clone)")) n++;
+			return n;
+		}
+
 		// In the game: the plane, the dials' angles and the camera in use.
 		static string ShowGame(Settings settings)
 		{
@@ -157,11 +164,13 @@ namespace Launcher
 				s.Append("\n  plane " + plane.name + " at " + plane.transform.position + " heading " + plane.transform.eulerAngles.y.ToString("F0") + " pitch " + plane.transform.eulerAngles.x.ToString("F0") + " speed " + plane.speed.ToString("F0") + (plane.grounded ? " on the ground" : " in the air"));
 			foreach (GameObject dial in new[] { settings.speedScript, settings.altitudeFastScript, settings.altitudeSlowScript, settings.directionScript, settings.missionScript, settings.missionScript2 })
 				if (dial.activeInHierarchy) s.Append("\n  dial " + dial.name + " " + dial.transform.localEulerAngles.z.ToString("F0"));
+			StormEffect storm = settings.stormEffect;
+			s.Append("\n  weather: skybox " + (RenderSettings.skybox ? RenderSettings.skybox.name : "none") + ", ambient " + RenderSettings.ambientLight.r.ToString("F2") + ", fog " + (RenderSettings.fog ? "on" : "off") + (storm.windy ? ", wind " + storm.wind : "") + ", clouds " + Count("StormCloud") + ", fog banks " + Count("FogBank") + ", rain " + Count("Rain"));
 			if (settings.crashed) s.Append("\n  crashed");
 			foreach (GameObject go in Host.Objects())
 				if (go.activeInHierarchy && go.name.EndsWith("Explosion(Clone)")) s.Append("\n  " + go.name + " at " + go.transform.position);
-			foreach (Camera c in settings.cameras)
-				if (c.gameObject.activeInHierarchy) s.Append("\n  camera " + c.name);
+			foreach (GameObject go in Host.Objects())
+				if (go.activeInHierarchy && go.GetComponent<Camera>()) s.Append("\n  camera " + go.name + " at " + go.transform.position);
 			s.Append("\n  time scale " + Time.timeScale);
 			return s.ToString();
 		}

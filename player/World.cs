@@ -171,10 +171,22 @@ namespace Launcher
 			settings.missionScript = outlined.gameObject;
 			settings.missionScript2 = plain.gameObject;
 
+			GUITexture panel = Add<GUITexture>(dials, "hudPanel");
+			panel.transform.position = new Vector3(0.29f, 0, 0);
+			panel.pixelInset = new Rect(0, 0, 0.45f * Screen.width, 0.22f * Screen.height);
+			panel.gameObject.AddComponent<HudScript>();
+
 			settings.debugObject = Child(root, "Debug");
 			Airspeed debugSpeed = Hud(settings.debugObject, "debugSpeedScript", 0.3f, 0.25f, 0.2f, 0.2f).gameObject.AddComponent<Airspeed>();
 			debugSpeed.settings = settings;
 			settings.debugSpeedScript = debugSpeed.gameObject;
+			SwitchSkybox skyboxLabel = Add<SwitchSkybox>(settings.debugObject, "skyboxLabel");
+			skyboxLabel.gameObject.AddComponent<GUIText>().transform.position = new Vector3(0.02f, 0.85f, 0);
+			skyboxLabel.settings = settings;
+			Add<GUIText>(settings.debugObject, "fps").gameObject.AddComponent<FPSScript>().transform.position = new Vector3(0.02f, 0.8f, 0);
+			Add<CameraMove>(settings.debugObject, "FreeCamera").gameObject.AddComponent<Camera>();
+			Scenes.Wire(Add<SelectMission>(settings.debugObject, "SelectMission")).missionSelect1Text.text = "Mission 1";
+			ComputeDistances distances = Add<ComputeDistances>(settings.debugObject, "ComputeDistances");
 			settings.debugObject.SetActive(false);
 
 			Distance distance = Add<Distance>(root, "Distance");
@@ -213,11 +225,25 @@ namespace Launcher
 
 			settings.airports = new GameObject[8];
 			settings.runways = new RunwayZfight[8];
+			distances.islands = new GameObject[8];
 			for (int i = 1; i <= 8; i++)
 			{
 				settings.airports[i - 1] = Airport(i, out settings.runways[i - 1]);
 				helps.stopTips[i] = Child(settings.airports[i - 1], "StopTip" + i);
+				distances.islands[i - 1] = settings.runways[i - 1].gameObject;
+				AutoFaceCamera sign = Add<AutoFaceCamera>(settings.airports[i - 1], "Sign" + i);
+				sign.settings = settings;
+				sign.transform.localPosition = new Vector3(100, 30, 0);
 			}
+			// the rainbow's line is generated as the scene is set up, before it is saved
+			GameObject rainbow = Child(root, "Rainbow");
+			rainbow.transform.position = new Vector3(30000, 0, 60000);
+			rainbow.AddComponent<LineRenderer>();
+			GenerateRainbow arc = rainbow.AddComponent<GenerateRainbow>();
+			arc.segments = 20;
+			arc.ySpacing = 400;
+			arc.zSpacing = 500;
+			arc.New();
 			Collider sea = Add<Collider>(root, "Sea");
 			sea.isTrigger = true;
 			sea.transform.position = new Vector3(0, -500, 0);

@@ -34,6 +34,11 @@ static class Play
 	public static Settings Mission(int from, int to, int plane = 0, string environment = "day", params (string key, object value)[] prefs)
 	{
 		BootWith(prefs.Append(("optionenvironment", environment)).ToArray());
+		return StartGame(from, to, plane);
+	}
+
+	public static Settings StartGame(int from, int to, int plane)
+	{
 		Game.takeoffAirport = from;
 		Game.destinationAirport = to;
 		Game.missionReward = 100;
