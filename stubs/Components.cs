@@ -26,7 +26,7 @@ namespace UnityEngine
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum FontStyle { Normal }
 
 	public sealed class GUIText : GUIElement
 	{
@@ -64,7 +64,7 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Skybox = 1, Depth = 3 }
 
 	public sealed class Camera : Behaviour { public CameraClearFlags clearFlags = CameraClearFlags.Skybox; }
 	public sealed class Skybox : Behaviour { public Material material; }
@@ -89,17 +89,17 @@ namespace UnityEngine
 	}
 
 	public sealed class AudioClip : Object { }
-	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+	public enum AudioRolloffMode { Logarithmic, Linear }
 
 	public sealed class AudioSource : Behaviour
 	{
 		public float volume = 1, pitch = 1, pan, panLevel = 1, dopplerLevel = 1;
-		public bool playOnAwake = true, loop, isPlaying;
+		public bool playOnAwake = true, loop;
 		public AudioClip clip;
 		public AudioRolloffMode rolloffMode;
 		public AudioClip lastOneShot;
 
-		public void Play() { isPlaying = true; }
+		public void Play() { }
 		public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }
 	}
@@ -112,7 +112,7 @@ namespace UnityEngine
 		public Vector3 force;
 	}
 
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+	public enum RigidbodyInterpolation { None }
 	public sealed class Rigidbody : Component { public RigidbodyInterpolation interpolation; }
 
 	// A box: its bounds are centred on its transform's position, axis-aligned, of the given size.

@@ -76,7 +76,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SleepTimeout { NeverSleep = -1, SystemSetting = -2 }
+	public enum SleepTimeout { NeverSleep = -1 }
 
 	public static class Screen
 	{

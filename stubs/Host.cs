@@ -50,7 +50,6 @@ namespace UnityEngine
 			Physics.Reset();
 		}
 
-		public static void Seed(int seed) { Random.generator = new System.Random(seed); }
 		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
 
 		// Assets are made inside this call, so that their scripts do not wake.
