@@ -233,7 +233,7 @@ public class MenuTests
 		Assert.Equal(open.takeoffAirport, Game.takeoffAirport);
 		Assert.Equal(open.destinationAirport, Game.destinationAirport);
 		Assert.Equal(open.missionReward, Game.missionReward);
-		Assert.True(Play.log.Any(l => l.Contains("'game'") || l.Contains("level game")));
+		Assert.Equal("game", Play.Level);
 	}
 
 	[Fact]
