@@ -31,10 +31,9 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName;
-		public static Action<string> openedUrl = url => Host.log("OpenURL " + url);
 		public static void LoadLevel(string name) { Host.RequestLevel(name); }
 		public static void Quit() { PlayerPrefs.Save(); Host.quit = true; Host.log("Application.Quit"); }
-		public static void OpenURL(string url) { openedUrl(url); }
+		public static void OpenURL(string url) { Host.log("OpenURL " + url); }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
