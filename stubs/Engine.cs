@@ -13,12 +13,12 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float deltaTime, time, realtimeSinceStartup, timeScale = 1, fixedDeltaTime = 0.02f;
+		public static float deltaTime, time, fixedTime, realtimeSinceStartup, timeScale = 1, fixedDeltaTime = 0.02f;
 		public static int frameCount;
 		internal static float levelLoadTime;
 		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 
-		internal static void Reset() { deltaTime = time = realtimeSinceStartup = levelLoadTime = 0; timeScale = 1; fixedDeltaTime = 0.02f; frameCount = 0; }
+		internal static void Reset() { deltaTime = time = fixedTime = realtimeSinceStartup = levelLoadTime = 0; timeScale = 1; fixedDeltaTime = 0.02f; frameCount = 0; }
 		internal static void BeginFrame(float step)
 		{
 			frameCount++;

@@ -115,6 +115,7 @@ namespace UnityEngine
 			while (fixedAccumulator >= Time.fixedDeltaTime - 1e-5f)
 			{
 				fixedAccumulator -= Time.fixedDeltaTime;
+				Time.fixedTime += Time.fixedDeltaTime;
 				foreach (MonoBehaviour mb in scripts) if (IsLive(mb) && mb.started) Call(mb, "FixedUpdate");
 				Physics.CheckTriggers(objects);
 			}
@@ -173,7 +174,6 @@ namespace UnityEngine
 		{
 			mb.awake = true;
 			Call(mb, "Awake");
-			Call(mb, "Main");
 			if (mb.enabled && mb.gameObject.activeInHierarchy && !mb.destroyed) SetLive(mb, true);
 		}
 

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's object model: UnityEngine.Object, GameObject, Component,
 // Behaviour and MonoBehaviour, with the members the scripts call. A destroyed object compares
 // equal to null, Instantiate deep-copies a hierarchy, Destroy waits for the end of the frame, and
-// activation runs Awake, Main and OnEnable as Unity does. The frame loop lives in Host.cs.
+// activation runs Awake and OnEnable as Unity does. The frame loop lives in Host.cs.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -128,7 +128,6 @@ public class SceneryTests
 		Assert.Equal("50.00", Play.Find<GUIText>("fps").text);
 		Assert.True(GameObject.Find("FreeCamera").transform.position.x > 40);
 		Play.Tap("buttonSelectMission");
-		Play.Tap("buttonSelectMission");
 		Assert.False(Play.Shown("selectMissionBackground"));
 		Play.Tap("buttonSelectMission");
 		Assert.True(Play.Shown("selectMissionBackground"));

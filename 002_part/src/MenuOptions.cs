@@ -31,6 +31,7 @@ public class MenuOptions : MonoBehaviour {
 	
 	// Use this for initialization
 	public virtual void Start () {
+		Main();
 		var screenRatio = (float)1;
 		screenRatio = Screen.height + Screen.width;
 		screenRatio /= 2;

@@ -54,6 +54,7 @@ public class PlaneMovement : MonoBehaviour {
     public float groundHitDist = 0.23f;
     public float groundHitDistCheck = 2.0f;
     public float developmentModeThrottle = -1.0f;
+    private float developmentModeThrottleTime = -1;
     public bool brakeAutomatically = true;
 
     //VTOL
@@ -204,6 +205,8 @@ public class PlaneMovement : MonoBehaviour {
         float throttle;
         if (developmentMode) {
             int tDir = 1;
+            if (developmentModeThrottleTime == Time.fixedTime) tDir = 0;
+            developmentModeThrottleTime = Time.fixedTime;
             if (Input.GetKey(KeyCode.Space)) developmentModeThrottle += tDir * Time.fixedDeltaTime;
             if (Input.GetKey(KeyCode.P)) developmentModeThrottle += tDir * Time.fixedDeltaTime;
             if (Input.GetKey(KeyCode.L)) developmentModeThrottle -= tDir * Time.fixedDeltaTime;
@@ -499,6 +502,7 @@ public class PlaneMovement : MonoBehaviour {
                 Vector3 relativePos = destination.transform.position - transform.position;
                 Quaternion lsrot = Quaternion.LookRotation(relativePos);
                 float delta = Mathf.Abs(transform.rotation.eulerAngles.y - lsrot.eulerAngles.y);
+                if (delta>180) delta = 360-delta;
 
                 if (delta>20) directionLinedUpStartTime=0;
                 else if (directionLinedUpStartTime==0) directionLinedUpStartTime = Time.timeSinceLevelLoad;

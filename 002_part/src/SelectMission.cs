@@ -14,6 +14,8 @@ public class SelectMission : MonoBehaviour
 
 	public void Start()
 	{
+		Main();
+		missionSelectIsActive = true;
 		buttonSelectMission.enabled = true;
 		selectMissionBackground.enabled = true;
 		selectMissionText.enabled = true;
