@@ -3,7 +3,7 @@ using Launcher;
 using UnityEngine;
 using Xunit;
 
-// Jobs 9-15: the game scene, from set-up through flight, landing, auto-land, pause, cameras and
+// The game scene, from set-up through flight, landing, auto-land, pause, cameras and
 // crash, driven through the start's game scene with touches and frames.
 public class GameTests
 {

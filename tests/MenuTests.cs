@@ -4,7 +4,7 @@ using Launcher;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-8, 20 and 21: the menus, driven through the start's scenes with touches and frames.
+// The menus, driven through the start's scenes with touches and frames.
 public class MenuTests
 {
 	[Fact]

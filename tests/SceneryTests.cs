@@ -4,7 +4,7 @@ using Launcher;
 using UnityEngine;
 using Xunit;
 
-// Jobs 16, 17 and 22: tips, weather and scenery, and the debug objects in the game scene.
+// Tips, weather and scenery, and the debug objects in the game scene.
 public class SceneryTests
 {
 	[Fact]

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 18 and 19: buying and restoring through the store plug-in. The stand-in store answers
+// Buying and restoring through the store plug-in. The stand-in store answers
 // unpaid; where a test needs another answer, it plays the store itself.
 public class StoreTests
 {
