@@ -13,12 +13,10 @@ public class BackButton : MonoBehaviour
 
 	public bool acceptInput;
 	private HighlightButton highlight;
-	private bool alwaysTrue;
 
 	public BackButton()
 	{
 		acceptInput = true;
-		alwaysTrue = true;
 	}
 
 	public void Start()

@@ -10,12 +10,6 @@ public class CameraButton : MonoBehaviour
 {
 	public GUITexture buttonCamera;
 	public Settings settings;
-	private bool alwaysTrue;
-
-	public CameraButton()
-	{
-		alwaysTrue = true;
-	}
 
 	public void Start()
 	{

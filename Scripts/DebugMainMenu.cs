@@ -12,12 +12,6 @@ public class DebugMainMenu : MonoBehaviour
 	public GUIText resetPreferences;
 
 	public Locks locks;
-	public bool alwaysTrue;
-
-	public DebugMainMenu()
-	{
-		alwaysTrue = true;
-	}
 
 	public void Start()
 	{

@@ -10,14 +10,12 @@ public bool curveTypeA;
 
 public virtual void New () {
 
-bool alwaysTrue = true;
-
 LineRenderer myLine = GetComponent<LineRenderer> ();
 	
 	myLine.SetVertexCount (segments);
 
 	for (float i = 0; i < segments; i+=1) {
-		if (curveTypeA == alwaysTrue)
+		if (curveTypeA)
 			myLine.SetPosition ((int)i, new Vector3 (0, i * ySpacing, i * i * zSpacing));
 		else
 	    myLine.SetPosition ((int)i, new Vector3 (0, -i * (i - segments) / (3 * segments) * ySpacing, i * zSpacing));

@@ -21,7 +21,6 @@ public class Menu : MonoBehaviour
 	public bool loadingButtonActive = false;
 	public bool popUpActive = false;
 	public bool acceptInput = true;
-	private bool alwaysTrue = true;
 	public GUITexture restoreWaitAlertCancel;
 	public GUITexture restoreWaitAlertOk;
 

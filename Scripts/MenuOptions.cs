@@ -27,7 +27,6 @@ public class MenuOptions : MonoBehaviour {
 	public string prefOptionHelps;
 	public string prefOptionSound;
 	
-	private bool alwaysTrue = true;
 	
 	// Use this for initialization
 	public virtual void Start () {

@@ -50,7 +50,6 @@ public class MissionSelect : MonoBehaviour
 	private float factor = 1f;
 	public bool loadingButtonActive = false;
 	public bool popUpActive = false;
-	private bool alwaysTrue = true;
 	
 	public virtual void  Start()
 	{

@@ -15,7 +15,6 @@ public class Pause : MonoBehaviour
 	public GUITexture button1x;
 	public GUITexture button2x;
 	private float timeScale = 1f;
-	private bool alwaysTrue = true;
 	
 	public virtual void  Start()
 	{
@@ -139,7 +138,6 @@ public class Pause : MonoBehaviour
 	
 	public virtual void  Update()
 	{
-		bool boo = true;
 		Vector2 curPosition = new Vector2();
 		if ((!(settings.inputOK)))
 		{
@@ -161,7 +159,7 @@ public class Pause : MonoBehaviour
 					}
 					else
 					{
-						if ((pauseIsActive == boo))
+						if ((pauseIsActive))
 						{
 							SetPause(false, true);
 						}

@@ -16,12 +16,10 @@ public class PlaneSelected : MonoBehaviour{
     public int packIndex;
     [NonSerialized]
     public static Color selectedColor = new Color(0.567f, 0.567f, 0.55f, 0.56f);
-    private Boolean alwaysTrue;
 
     public PlaneSelected() {
         acceptInput = true;
         packIndex = -1;
-        alwaysTrue = true;
     }
 
     void Start() {

@@ -25,7 +25,6 @@ public class SelectMission : MonoBehaviour
 
 	public void Update()
 	{
-		bool idkMan = true;
 		foreach (Touch touch in Input.touches)
 		{
 			if (touch.phase == TouchPhase.Ended)
@@ -40,7 +39,7 @@ public class SelectMission : MonoBehaviour
 						buttonSelectMission1a.enabled = true;
 						buttonSelectMission1b.enabled = true;
 					}
-					else if (missionSelectIsActive == idkMan)
+					else if (missionSelectIsActive)
 					{
 						missionSelectIsActive = false;
 						selectMissionBackground.enabled = false;

@@ -18,7 +18,6 @@ public class SelectMissionButton : MonoBehaviour
 	public bool acceptInput = true;
 	public GUITexture lockGUITexture;
 	public GUITexture loadingPleaseWait;
-	private bool alwaysTrue = true;
 
 	public void Start()
 	{

@@ -105,12 +105,12 @@ public class StormEffect : MonoBehaviour
                     cloud.transform.rotation = Quaternion.Euler(Random.Range(-10, 10), Random.Range(0, 360), Random.Range(-10, 10));
                     if (cloud.transform.position.y < cloudYRotMin)
                     {
-                        int cx = 0;
-                        Quaternion _qrot7 = cloud.transform.rotation;
-                        cloud.transform.rotation = _qrot7 = new Quaternion(cx, _qrot7.y, _qrot7.z, _qrot7.w);
-                        int cz = 0;
-                        Quaternion _qrot8 = cloud.transform.rotation;
-                        cloud.transform.rotation = _qrot8 = new Quaternion(_qrot8.x, _qrot8.y, cz, _qrot8.w);
+                        Quaternion rotation = cloud.transform.rotation;
+                        rotation.x = 0;
+                        cloud.transform.rotation = rotation;
+                        rotation = cloud.transform.rotation;
+                        rotation.z = 0;
+                        cloud.transform.rotation = rotation;
                     }
                 }
             }
@@ -148,12 +148,12 @@ public class StormEffect : MonoBehaviour
                 fog.transform.rotation = Quaternion.Euler(Random.Range(-10, 10), Random.Range(0, 360), Random.Range(-10, 10));
                 if (fog.transform.position.y < fogYRotMin)
                 {
-                    int cx = 0;
-                    Quaternion _qrot9 = fog.transform.rotation;
-                    fog.transform.rotation = _qrot9 = new Quaternion(cx, _qrot9.y, _qrot9.z, _qrot9.w);
-                    int cz = 0;
-                    Quaternion _qrot10 = fog.transform.rotation;
-                    fog.transform.rotation = _qrot10 = new Quaternion(_qrot10.x, _qrot10.y, cz, _qrot10.w);
+                    Quaternion rotation = fog.transform.rotation;
+                    rotation.x = 0;
+                    fog.transform.rotation = rotation;
+                    rotation = fog.transform.rotation;
+                    rotation.z = 0;
+                    fog.transform.rotation = rotation;
                 }
             }
         }
@@ -207,9 +207,9 @@ public class StormEffect : MonoBehaviour
                     int cameraOffset = Random.Range(12000, 19000);
                     Quaternion qdir = Quaternion.Euler(0, settings.target.rotation.eulerAngles.y + Random.Range(-80, 60), 0);
                     distantStrike.transform.position = settings.target.position + qdir * Vector3.forward * cameraOffset;
-                    float _distantStrike7 = distantStrike.transform.position.y - distantStrike.transform.position.y * 0.08f;
-                    Vector3 _distantStrike8 = distantStrike.transform.position;
-                    distantStrike.transform.position = _distantStrike8 = new Vector3(_distantStrike8.x, _distantStrike7, _distantStrike8.z);
+                    Vector3 position = distantStrike.transform.position;
+                    position.y = position.y - position.y * 0.08f;
+                    distantStrike.transform.position = position;
                     distantStrike.SetActive(true);
                     Destroy(distantStrike, 1);
                 }
@@ -217,19 +217,18 @@ public class StormEffect : MonoBehaviour
             if (!firstStrike && !lightning && Time.timeSinceLevelLoad - lastLightningCheck > lightningFrequency)
             {
                 firstStrike = true;
-                int length = lightningPrefabs.Length;
-                GameObject distantStrike = (GameObject)Object.Instantiate(lightningPrefabs[Random.Range(0, length)]);
+                GameObject closeStrike = (GameObject)Object.Instantiate(lightningPrefabs[Random.Range(0, lightningPrefabs.Length)]);
                 int cameraOffset = Random.Range(500, 4000);
                 Quaternion qdir = Quaternion.Euler(0, settings.target.rotation.eulerAngles.y + Random.Range(-80, 60), 0);
-                distantStrike.transform.position = settings.target.position + qdir * Vector3.forward * cameraOffset;
-                distantStrike.SetActive(true);
-                Destroy(distantStrike, 1);
+                closeStrike.transform.position = settings.target.position + qdir * Vector3.forward * cameraOffset;
+                closeStrike.SetActive(true);
+                Destroy(closeStrike, 1);
                 lightningFrequency = Random.Range(0, maxLightningFrequency * lightningFactor);
                 firstStrikeTime = Time.timeSinceLevelLoad;
                 if (settings.soundOn)
                 {
-                    AudioClip distantThunder = settings.closeThunderAudioClips[Random.Range(0, settings.closeThunderAudioClips.Length)];
-                    audioSource.PlayOneShot(distantThunder, 1);
+                    AudioClip closeThunder = settings.closeThunderAudioClips[Random.Range(0, settings.closeThunderAudioClips.Length)];
+                    audioSource.PlayOneShot(closeThunder, 1);
                 }
             }
             if ((firstStrike) && (Time.timeSinceLevelLoad - firstStrikeTime > delayAfterFirstStrike))
@@ -248,30 +247,22 @@ public class StormEffect : MonoBehaviour
                 {
                     settings.SwitchSkybox(settings.lightningSkybox);
                     float amb = Random.Range(minLightningAmbient, maxLightningAmbient);
-                    float _RenderSettings9 = amb;
-                    Color _RenderSettings10 = RenderSettings.ambientLight;
-                    RenderSettings.ambientLight = _RenderSettings10 = new Color(_RenderSettings9, _RenderSettings10.g, _RenderSettings10.b, _RenderSettings10.a);
-                    float _RenderSettings11 = amb;
-                    Color _RenderSettings12 = RenderSettings.ambientLight;
-                    RenderSettings.ambientLight = _RenderSettings12 = new Color(_RenderSettings12.r, _RenderSettings11, _RenderSettings12.b, _RenderSettings12.a);
-                    float _RenderSettings13 = amb;
-                    Color _RenderSettings14 = RenderSettings.ambientLight;
-                    RenderSettings.ambientLight = _RenderSettings14 = new Color(_RenderSettings14.r, _RenderSettings14.g, _RenderSettings13, _RenderSettings14.a);
+                    Color ambientLight = RenderSettings.ambientLight;
+                    ambientLight.r = amb;
+                    ambientLight.g = amb;
+                    ambientLight.b = amb;
+                    RenderSettings.ambientLight = ambientLight;
                     lightningFlashDelta = 0;
                 }
                 else if ((settings.currentSkybox == settings.lightningSkybox) && (check > 0.06f))
                 {
                     lastLightningCheck = Time.timeSinceLevelLoad;
                     settings.SwitchSkybox(settings.stormySkybox);
-                    float _RenderSettings15 = origAmbientR;
-                    Color _RenderSettings16 = RenderSettings.ambientLight;
-                    RenderSettings.ambientLight = _RenderSettings16 = new Color(_RenderSettings15, _RenderSettings16.g, _RenderSettings16.b, _RenderSettings16.a);
-                    float _RenderSettings17 = origAmbientG;
-                    Color _RenderSettings18 = RenderSettings.ambientLight;
-                    RenderSettings.ambientLight = _RenderSettings18 = new Color(_RenderSettings18.r, _RenderSettings17, _RenderSettings18.b, _RenderSettings18.a);
-                    float _RenderSettings19 = origAmbientB;
-                    Color _RenderSettings20 = RenderSettings.ambientLight;
-                    RenderSettings.ambientLight = _RenderSettings20 = new Color(_RenderSettings20.r, _RenderSettings20.g, _RenderSettings19, _RenderSettings20.a);
+                    Color ambientLight = RenderSettings.ambientLight;
+                    ambientLight.r = origAmbientR;
+                    ambientLight.g = origAmbientG;
+                    ambientLight.b = origAmbientB;
+                    RenderSettings.ambientLight = ambientLight;
                 }
                 lightningFlashDelta += Time.deltaTime;
             }
@@ -280,15 +271,11 @@ public class StormEffect : MonoBehaviour
                 lastLightningCheck = Time.timeSinceLevelLoad;
                 lightning = false;
                 settings.SwitchSkybox(settings.stormySkybox);
-                float _RenderSettings21 = origAmbientR;
-                Color _RenderSettings22 = RenderSettings.ambientLight;
-                RenderSettings.ambientLight = _RenderSettings22 = new Color(_RenderSettings21, _RenderSettings22.g, _RenderSettings22.b, _RenderSettings22.a);
-                float _RenderSettings23 = origAmbientG;
-                Color _RenderSettings24 = RenderSettings.ambientLight;
-                RenderSettings.ambientLight = _RenderSettings24 = new Color(_RenderSettings24.r, _RenderSettings23, _RenderSettings24.b, _RenderSettings24.a);
-                float _RenderSettings25 = origAmbientB;
-                Color _RenderSettings26 = RenderSettings.ambientLight;
-                RenderSettings.ambientLight = _RenderSettings26 = new Color(_RenderSettings26.r, _RenderSettings26.g, _RenderSettings25, _RenderSettings26.a);
+                Color ambientLight = RenderSettings.ambientLight;
+                ambientLight.r = origAmbientR;
+                ambientLight.g = origAmbientG;
+                ambientLight.b = origAmbientB;
+                RenderSettings.ambientLight = ambientLight;
             }
         }
     }

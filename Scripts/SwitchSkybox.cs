@@ -5,7 +5,6 @@ using UnityEngine;
 public class SwitchSkybox : MonoBehaviour
 {
     public Settings settings;
-    bool alwaysTrue = true;
     public virtual void Start()
 	{
         

@@ -5,25 +5,26 @@ using UnityEngine;
 public class Tutorial : MonoBehaviour
 {
     public GUITexture[] screenGUITextures;
-    public int @current;
-    bool alwaysTrue = true;
+    public int current;
     public virtual void Start()
 	{
 		for (int i = 0; i < screenGUITextures.Length; i++)
 		{
-			Rect _GUITexture3 = screenGUITextures[i].pixelInset;
-			screenGUITextures[i].pixelInset = _GUITexture3 = new Rect(_GUITexture3.x, _GUITexture3.y, Screen.width, _GUITexture3.height);
-			Rect _GUITexture4 = screenGUITextures[i].pixelInset;
-			screenGUITextures[i].pixelInset = _GUITexture4 = new Rect(_GUITexture4.x, _GUITexture4.y, _GUITexture4.width, Screen.height);
+			Rect inset = screenGUITextures[i].pixelInset;
+			inset.width = Screen.width;
+			screenGUITextures[i].pixelInset = inset;
+			inset = screenGUITextures[i].pixelInset;
+			inset.height = Screen.height;
+			screenGUITextures[i].pixelInset = inset;
 		}
-		@current = 0;
+		current = 0;
 		show();
     }
 	public virtual void show()
 	{
 		for (int i = 0; i < screenGUITextures.Length; i++)
 		{
-			screenGUITextures[i].gameObject.SetActive((@current == i));
+			screenGUITextures[i].gameObject.SetActive(current == i);
         }
     }
     public virtual void Update()
@@ -32,8 +33,8 @@ public class Tutorial : MonoBehaviour
         {
             if (touch.phase == TouchPhase.Ended)
             {
-                @current++;
-                if (@current >= screenGUITextures.Length) Application.LoadLevel("MainMenu");
+                current++;
+                if (current >= screenGUITextures.Length) Application.LoadLevel("MainMenu");
                 else show();
             }
         }

@@ -39,7 +39,6 @@ public class UnlockAlertScript : MonoBehaviour {
 	public GUITexture purchaseWaitingBackground;
 	public GUITexture restoreWaitingBackground;
 	private bool purchaseSinglePlane = false;
-	private bool alwaysTrue = true;
 	[System.NonSerialized]
 	private static string lastSku;
 	
