@@ -3,10 +3,10 @@ using System;
 
 [Serializable]
 public class FPSScript : MonoBehaviour {
-    public System.Single updateInterval;
-    private System.Single accum;
-    private Int32 frames;
-    private System.Single timeleft;
+    public float updateInterval;
+    private float accum;
+    private int frames;
+    private float timeleft;
 
     public FPSScript() {
         updateInterval = 0.5f;

@@ -11,7 +11,7 @@ public class Locks : MonoBehaviour
 	[NonSerialized]
 	public static string[] appleSKUEnvironment = null;
 	[NonSerialized]
-	public static Device device = default(Device);
+	public static Device device;
 	public int[] planeLockStatus = null;
 	public int[] planeCoinCost = null;
 	public int[] envLockStatus = null;
@@ -25,33 +25,33 @@ public class Locks : MonoBehaviour
 	[NonSerialized]
 	public static Quality quality = Quality.Highest;
 	[NonSerialized]
-	public static int coins = default(int);
+	public static int coins;
 	public GameObject notificationListener = null;
 	[NonSerialized]
 	private static Locks instance = null;
 	public AirplaneStoreKitManager appleStoreKitManager;
 	public AirplaneStoreKitEventListener appleStoreKitEventListener;
 	[NonSerialized]
-	public static int numberOfPlays = default(int);
+	public static int numberOfPlays;
 	[NonSerialized]
-	public static int rateAlertShown = default(int);
+	public static int rateAlertShown;
 	private int[] origPlaneLockStatus;
 	private int[] origEnvLockStatus;
 
 	public virtual void Awake()
 	{
-		if ((bool)instance)
+		if (instance)
 		{
-			Destroy(base.transform.gameObject);
+			Destroy(gameObject);
 		}
 		else
 		{
 			instance = this;
-			DontDestroyOnLoad(base.transform.gameObject);
+			DontDestroyOnLoad(gameObject);
 		}
 		DeviceFlags();
-		appleStoreKitManager = (AirplaneStoreKitManager)GetComponent(typeof(AirplaneStoreKitManager));
-		appleStoreKitEventListener = (AirplaneStoreKitEventListener)GetComponent(typeof(AirplaneStoreKitEventListener));
+		appleStoreKitManager = GetComponent<AirplaneStoreKitManager>();
+		appleStoreKitEventListener = GetComponent<AirplaneStoreKitEventListener>();
 		appleSKUEnvironment = new string[6];
 		appleSKUEnvironment[1] = "com.selrolin.airplane.dusk";
 		appleSKUEnvironment[2] = "com.selrolin.airplane.wind";
@@ -117,7 +117,7 @@ public class Locks : MonoBehaviour
 				envLockStatus[l] = PlayerPrefs.GetInt("environmentlock_" + l);
 			}
 		}
-		for (int m = 0; m < 3; m++)
+		for (int m = 0; m < appleSKUPack.Length; m++)
 		{
 			if (PlayerPrefs.HasKey("packlock_" + m) && PlayerPrefs.GetInt("packlock_" + m) == 0)
 			{
@@ -131,8 +131,8 @@ public class Locks : MonoBehaviour
 
 	public virtual void Start()
 	{
-		SendMessage("EventListenerSetLocks", base.gameObject);
-		SendMessage("ManagerSetLocks", base.gameObject);
+		SendMessage("EventListenerSetLocks", gameObject);
+		SendMessage("ManagerSetLocks", gameObject);
 	}
 
 	public virtual void DeviceFlags()
@@ -167,8 +167,8 @@ public class Locks : MonoBehaviour
 			float scaledDensity = metrics.Get<float>("scaledDensity");
 			float xdpi = metrics.Get<float>("xdpi");
 			float ydpi = metrics.Get<float>("ydpi");
-			float widthInches = (float)widthPixels / xdpi;
-			float heightInches = (float)heightPixels / ydpi;
+			float widthInches = widthPixels / xdpi;
+			float heightInches = heightPixels / ydpi;
 			diagonal = widthInches * widthInches + heightInches * heightInches;
 			diagonal = Mathf.Sqrt(diagonal);
 		}
@@ -190,12 +190,12 @@ public class Locks : MonoBehaviour
 	{
 		for (int i = 0; i < planeLockStatus.Length; i++)
 		{
-			int num = planeLockStatus[i];
-			if (num != 0 && num == 4)
+			int lockStatus = planeLockStatus[i];
+			if (lockStatus == 4)
 			{
-				num = 0;
+				lockStatus = 0;
 			}
-			PlayerPrefs.SetInt("planelock_" + i, num);
+			PlayerPrefs.SetInt("planelock_" + i, lockStatus);
 		}
 		for (int j = 0; j < envLockStatus.Length; j++)
 		{
@@ -206,7 +206,7 @@ public class Locks : MonoBehaviour
 	public virtual void PurchaseSuccessful(string sku)
 	{
 		Debug.Log("PurchaseSuccessful called for: " + sku);
-		bool flag = false;
+		bool packPurchased = false;
 		for (int i = 0; i < appleSKUPlane.Length; i++)
 		{
 			if (appleSKUPlane[i] != null && sku == appleSKUPlane[i])
@@ -229,19 +229,19 @@ public class Locks : MonoBehaviour
 			{
 				Debug.Log("Found sku pack index: " + k);
 				unlockPack(k);
-				flag = true;
+				packPurchased = true;
 			}
 		}
-		if ((bool)notificationListener)
+		if (notificationListener)
 		{
-			notificationListener.SendMessage("PurchaseSuccess", !flag);
+			notificationListener.SendMessage("PurchaseSuccess", !packPurchased);
 		}
 	}
 
 	public virtual void PurchaseCancelled(string error)
 	{
 		Debug.Log("PurchaseCancelled called with error: " + error);
-		if ((bool)notificationListener)
+		if (notificationListener)
 		{
 			notificationListener.SendMessage("PurchaseCancelled", error);
 		}
@@ -250,7 +250,7 @@ public class Locks : MonoBehaviour
 	public virtual void PurchaseFailed(string error)
 	{
 		Debug.Log("PurchaseFailed called with error: " + error);
-		if ((bool)notificationListener)
+		if (notificationListener)
 		{
 			notificationListener.SendMessage("PurchaseFailed", error);
 		}
@@ -264,24 +264,24 @@ public class Locks : MonoBehaviour
 
 	public virtual void unlockPack(int packIndex)
 	{
-		int num = 0;
-		int num2 = 0;
+		int firstPlane = 0;
+		int lastPlane = 0;
 		if (packIndex == 0)
 		{
-			num = 11;
-			num2 = 20;
+			firstPlane = 11;
+			lastPlane = 20;
 		}
 		else if (packIndex == 1)
 		{
-			num = 21;
-			num2 = 30;
+			firstPlane = 21;
+			lastPlane = 30;
 		}
 		else if (packIndex == 2)
 		{
-			num = 31;
-			num2 = 40;
+			firstPlane = 31;
+			lastPlane = 40;
 		}
-		for (int i = num; i <= num2; i++)
+		for (int i = firstPlane; i <= lastPlane; i++)
 		{
 			planeLockStatus[i] = 0;
 		}
@@ -296,23 +296,7 @@ public class Locks : MonoBehaviour
 
 	public virtual bool IsLocked(int planeIndex)
 	{
-		int num;
-		if (planeLockStatus[planeIndex] > 0)
-		{
-			if (planeLockStatus[planeIndex] == 4)
-			{
-				num = 0;
-			}
-			else
-			{
-				num = 1;
-			}
-		}
-		else
-		{
-			num = 0;
-		}
-		return num != 0;
+		return planeLockStatus[planeIndex] > 0 && planeLockStatus[planeIndex] != 4;
 	}
 
 	public virtual bool IsEnvLocked(int envIndex)

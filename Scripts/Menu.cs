@@ -28,54 +28,47 @@ public class Menu : MonoBehaviour
 	{
 		Resources.UnloadUnusedAssets();
 		SetAcceptInput(true);
-		locks = (Locks)GameObject.Find("Locks").GetComponent(typeof(Locks));
+		locks = GameObject.Find("Locks").GetComponent<Locks>();
 		Game.lastPlaneLocation = false;
-		float unit = 1f;
-		unit = (float)(Screen.height + Screen.width);
+		float unit = Screen.height + Screen.width;
 		unit /= 2f;
 		unit *= 0.1f;
-		float buttonY;
-		buttonY = default(float);
-		buttonY = (float)Screen.height * 0.65f;
+		float buttonY = Screen.height * 0.65f;
 		buttonRestorePurchases.gameObject.SetActive(true);
 		buttonExit.gameObject.SetActive(true);
 		backgroundCoin.gameObject.SetActive(false);
-		background.pixelInset = new Rect(0f, 0f, (float)Screen.width, (float)Screen.height);
-		buttonOptions.pixelInset = new Rect((float)Screen.width * 0.36f, buttonY, unit * 3f, unit);
-		buttonPlay.pixelInset = new Rect((float)Screen.width * 0.05f, buttonY, unit * 3f, unit);
-		buttonExit.pixelInset = new Rect((float)Screen.width * 0.05f, (float)Screen.height * 0.05f, unit * 3f, unit);
-		buttonTutorial.pixelInset = new Rect((float)Screen.width * 0.67f, buttonY, unit * 3f, unit);
+		background.pixelInset = new Rect(0f, 0f, Screen.width, Screen.height);
+		buttonOptions.pixelInset = new Rect(Screen.width * 0.36f, buttonY, unit * 3f, unit);
+		buttonPlay.pixelInset = new Rect(Screen.width * 0.05f, buttonY, unit * 3f, unit);
+		buttonExit.pixelInset = new Rect(Screen.width * 0.05f, Screen.height * 0.05f, unit * 3f, unit);
+		buttonTutorial.pixelInset = new Rect(Screen.width * 0.67f, buttonY, unit * 3f, unit);
 		ad.gameObject.SetActive(false);
 		sale.gameObject.SetActive(false);
-		menuLogo.pixelInset = new Rect((float)Screen.width * 0.1f, (float)Screen.height * 0.8f, unit * 6f, unit * 1.4f);
-		menuPicture.pixelInset = new Rect((float)Screen.width * 0f, (float)Screen.height * 0f, unit * 8f, unit * 4.8f);
-		backgroundCoin.pixelInset = new Rect((float)Screen.width * 0.82f, (float)Screen.height * 0.93f, unit * 2.5f, unit * 2.5f * 0.25f);
-		buttonRestorePurchases.pixelInset = new Rect((float)Screen.width * 0.7f, (float)Screen.height * 0.1f, unit * 3f, unit * 3f / 6f);
+		menuLogo.pixelInset = new Rect(Screen.width * 0.1f, Screen.height * 0.8f, unit * 6f, unit * 1.4f);
+		menuPicture.pixelInset = new Rect(Screen.width * 0f, Screen.height * 0f, unit * 8f, unit * 4.8f);
+		backgroundCoin.pixelInset = new Rect(Screen.width * 0.82f, Screen.height * 0.93f, unit * 2.5f, unit * 2.5f * 0.25f);
+		buttonRestorePurchases.pixelInset = new Rect(Screen.width * 0.7f, Screen.height * 0.1f, unit * 3f, unit * 3f / 6f);
 		float top = buttonY;
 		float margin = top * 0.08f;
 		float halfHeight = (top - margin * 3f) * 0.5f;
-		menuPicture.pixelInset = new Rect((float)Screen.width * 0f, (float)Screen.height * 0.09f, unit * 8f, unit * 4.8f);
+		menuPicture.pixelInset = new Rect(Screen.width * 0f, Screen.height * 0.09f, unit * 8f, unit * 4.8f);
 		float bannerWidth = halfHeight * 2f;
-		sale.pixelInset = new Rect((float)Screen.width - margin * 0.75f - bannerWidth, margin * 2.2f + halfHeight, bannerWidth, bannerWidth * 0.5f);
-		ad.pixelInset = new Rect((float)Screen.width - margin * 0.75f - bannerWidth, margin * 1.2f, bannerWidth, bannerWidth * 0.5f);
+		sale.pixelInset = new Rect(Screen.width - margin * 0.75f - bannerWidth, margin * 2.2f + halfHeight, bannerWidth, bannerWidth * 0.5f);
+		ad.pixelInset = new Rect(Screen.width - margin * 0.75f - bannerWidth, margin * 1.2f, bannerWidth, bannerWidth * 0.5f);
 		sale.gameObject.SetActive(true);
 		ad.gameObject.SetActive(true);
 		if (!string.IsNullOrEmpty(SystemInfo.operatingSystem) && SystemInfo.operatingSystem.Contains("OS 4.0"))
 		{
 			ad.gameObject.SetActive(false);
 		}
-		buttonRestorePurchases.pixelInset = new Rect((float)Screen.width * 0.67f, (float)Screen.height * 0.9f, unit * 3f, unit * 3f / 6f);
+		buttonRestorePurchases.pixelInset = new Rect(Screen.width * 0.67f, Screen.height * 0.9f, unit * 3f, unit * 3f / 6f);
 	}
 
 	public virtual void Update()
 	{
-		Vector2 pos;
-		pos = default(Vector2);
-		Touch[] array = Input.touches;
-		for (int i = 0; i < array.Length; i++)
+		foreach (Touch touch in Input.touches)
 		{
-			Touch touch = array[i];
-			pos = touch.position;
+			Vector2 pos = touch.position;
 			if (touch.phase == TouchPhase.Ended)
 			{
 				if (!acceptInput)
@@ -116,7 +109,7 @@ public class Menu : MonoBehaviour
 					alert.restoreWait = true;
 					alert.Setup();
 					alert.gameObject.SetActive(true);
-					((AirplaneStoreKitManager)locks.GetComponent(typeof(AirplaneStoreKitManager))).SendMessage("RestorePurchases", base.gameObject);
+					locks.GetComponent<AirplaneStoreKitManager>().SendMessage("RestorePurchases", gameObject);
 				}
 				else if (ad.HitTest(pos))
 				{
@@ -137,14 +130,14 @@ public class Menu : MonoBehaviour
 		}
 	}
 
-	public virtual void SetAcceptInput(bool @bool)
+	public virtual void SetAcceptInput(bool accept)
 	{
-		acceptInput = @bool;
-		((HighlightButton)buttonPlay.GetComponent(typeof(HighlightButton))).acceptInput = @bool;
-		((HighlightButton)buttonOptions.GetComponent(typeof(HighlightButton))).acceptInput = @bool;
-		((HighlightButton)buttonTutorial.GetComponent(typeof(HighlightButton))).acceptInput = @bool;
-		((HighlightButton)buttonExit.GetComponent(typeof(HighlightButton))).acceptInput = @bool;
-		((HighlightButton)buttonRestorePurchases.GetComponent(typeof(HighlightButton))).acceptInput = @bool;
+		acceptInput = accept;
+		buttonPlay.GetComponent<HighlightButton>().acceptInput = accept;
+		buttonOptions.GetComponent<HighlightButton>().acceptInput = accept;
+		buttonTutorial.GetComponent<HighlightButton>().acceptInput = accept;
+		buttonExit.GetComponent<HighlightButton>().acceptInput = accept;
+		buttonRestorePurchases.GetComponent<HighlightButton>().acceptInput = accept;
 	}
 
 	public virtual IEnumerator RestoreFinished()

@@ -11,30 +11,30 @@ public class PlaneFollow : MonoBehaviour {
     private MeshRenderer targetRenderer;
     private AudioSource targetAudioSource;
 
-    public Single distanceFactor;
-    public Single heightFactor;
+    public float distanceFactor;
+    public float heightFactor;
 
-    public System.Single distance;
-    public System.Single height;
+    public float distance;
+    public float height;
 
-    public Single planeSize;
-    private Single curDistance;
-    private Single curHeight;
+    public float planeSize;
+    private float curDistance;
+    private float curHeight;
 
-    public Single heightDamping;
-    public Single rotationDamping;
+    public float heightDamping;
+    public float rotationDamping;
 
-    public Boolean justSwitched;
-    public Single maxDiff;
+    public bool justSwitched;
+    public float maxDiff;
     private Quaternion currentRotation;
-    private Single currentHeight;
-    private Single planeDampening;
-    private Single switchedTime;
-    private Single slowSwitchSpan;
-    private Boolean inSlowSwitchSpan;
+    private float currentHeight;
+    private float planeDampening;
+    private float switchedTime;
+    private float slowSwitchSpan;
+    private bool inSlowSwitchSpan;
     public Camera skyboxCamera;
-    public object wantedRotationAngleY;
-    public object currentRotationAngleY;
+    public float wantedRotationAngleY;
+    public float currentRotationAngleY;
 
     public PlaneFollow() {
         distanceFactor = 2.8f;
@@ -64,7 +64,6 @@ public class PlaneFollow : MonoBehaviour {
         targetRenderer = settings.targetRenderer;
         distanceFactor = settings.getFollowDistance();
         heightFactor = settings.getFollowHeight();
-        Bounds bounds = targetRenderer.bounds;
         distance = planeSize * distanceFactor;
         height = planeSize * heightFactor;
         targetPlaneMovement = (PlaneMovement) target.GetComponent(typeof(PlaneMovement));
@@ -74,9 +73,8 @@ public class PlaneFollow : MonoBehaviour {
             targetAudioSource.volume = 1;
         }
 
-        var x = target.position.y;
         Vector3 position = transform.position;
-        position.y = x;
+        position.y = target.position.y;
         transform.position = position;
 
         planeDampening = Mathf.Lerp(0.5f, 1, targetPlaneMovement.maxSpeed / 60000);
@@ -124,16 +122,16 @@ public class PlaneFollow : MonoBehaviour {
         var targetEulerZ = target.eulerAngles.z;
 
         wantedRotationAngleY = target.eulerAngles.y;
-        Single wantedHeight = target.position.y + curHeight;
-        Single currentEulerX = transform.eulerAngles.x;
-        Single currentEulerZ = transform.eulerAngles.z;
+        float wantedHeight = target.position.y + curHeight;
+        float currentEulerX = transform.eulerAngles.x;
+        float currentEulerZ = transform.eulerAngles.z;
         currentRotationAngleY = transform.eulerAngles.y;
         currentHeight = transform.position.y;
 
         currentEulerX = target.eulerAngles.x;
         currentEulerZ = target.eulerAngles.z;
 
-        Single speedFactor;
+        float speedFactor;
         if (justSwitched) {
             inSlowSwitchSpan = true;
             switchedTime = Time.timeSinceLevelLoad;
@@ -141,7 +139,7 @@ public class PlaneFollow : MonoBehaviour {
             currentRotationAngleY = wantedRotationAngleY;
             currentHeight = wantedHeight;
         } else {
-            currentRotationAngleY = Mathf.LerpAngle((System.Single) currentRotationAngleY, (System.Single) wantedRotationAngleY, rotationDamping * Time.fixedDeltaTime);
+            currentRotationAngleY = Mathf.LerpAngle(currentRotationAngleY, wantedRotationAngleY, rotationDamping * Time.fixedDeltaTime);
             speedFactor = Mathf.Lerp(0.5f, 2, targetPlaneMovement.speed / 50000);
             if (inSlowSwitchSpan) {
                 if (Time.timeSinceLevelLoad - switchedTime > slowSwitchSpan) {
@@ -152,7 +150,7 @@ public class PlaneFollow : MonoBehaviour {
             }
             currentHeight = Mathf.Lerp(currentHeight, wantedHeight, planeDampening * heightDamping * speedFactor * Time.fixedDeltaTime);
         }
-        currentRotation = Quaternion.Euler(currentEulerX, (System.Single) currentRotationAngleY, currentEulerZ);
+        currentRotation = Quaternion.Euler(currentEulerX, currentRotationAngleY, currentEulerZ);
 
         Change();
     }
@@ -168,9 +166,8 @@ public class PlaneFollow : MonoBehaviour {
         transform.position = target.position;
         transform.position = transform.position - currentRotation * Vector3.forward * curDistance;
 
-        var y = currentHeight;
         Vector3 position = transform.position;
-        position.y = y;
+        position.y = currentHeight;
         transform.position = position;
 
         transform.LookAt(target);

@@ -4,15 +4,15 @@ using System;
 [Serializable]
 public class PlaneSelected : MonoBehaviour{
     public int planeIndex;
-    private System.Boolean selected;
-    public System.Boolean acceptInput;
+    private bool selected;
+    public bool acceptInput;
     public Color origColor;
     public Locks locks;
     public GUITexture lockGameObject;
     public UnlockAlertScript alertBox;
     public MenuPlaneSelect menuPlaneSelect;
     public BackButton backButton;
-    public Boolean pack;
+    public bool pack;
     public int packIndex;
     [NonSerialized]
     public static Color selectedColor = new Color(0.567f, 0.567f, 0.55f, 0.56f);
@@ -28,23 +28,20 @@ public class PlaneSelected : MonoBehaviour{
         origColor = guiTexture.color;
         if (!pack) {
             if (locks.IsLocked(planeIndex)) {
-                GUITexture tempLockObject = menuPlaneSelect.locks[locks.planeLockStatus[planeIndex]];
-                lockGameObject = (GUITexture) Instantiate(tempLockObject, new Vector3(0, 0, 8), Quaternion.identity);
+                GUITexture lockTemplate = menuPlaneSelect.locks[locks.planeLockStatus[planeIndex]];
+                lockGameObject = (GUITexture) Instantiate(lockTemplate, new Vector3(0, 0, 8), Quaternion.identity);
                 lockGameObject.gameObject.SetActive(true);
 
-                lockGameObject.pixelInset = tempLockObject.pixelInset;
+                lockGameObject.pixelInset = lockTemplate.pixelInset;
 
                 float offset = -lockGameObject.pixelInset.width / 6;
-                float x = guiTexture.pixelInset.xMax - lockGameObject.pixelInset.width - offset;
-                Rect tempInset;
-                tempInset = lockGameObject.pixelInset;
-                tempInset.x = x;
-                lockGameObject.pixelInset = tempInset;
+                Rect inset = lockGameObject.pixelInset;
+                inset.x = guiTexture.pixelInset.xMax - lockGameObject.pixelInset.width - offset;
+                lockGameObject.pixelInset = inset;
 
-                float y = guiTexture.pixelInset.yMax - lockGameObject.pixelInset.height - offset;
-                tempInset = lockGameObject.pixelInset;
-                tempInset.y = y;
-                lockGameObject.pixelInset = tempInset;
+                inset = lockGameObject.pixelInset;
+                inset.y = guiTexture.pixelInset.yMax - lockGameObject.pixelInset.height - offset;
+                lockGameObject.pixelInset = inset;
             }
         }
     }
@@ -53,7 +50,7 @@ public class PlaneSelected : MonoBehaviour{
         selected = false;
     }
 
-    public void SetAcceptInput(Boolean accept) {
+    public void SetAcceptInput(bool accept) {
         acceptInput = accept;
         backButton.SetAcceptInput(accept);
     }
@@ -109,7 +106,7 @@ public class PlaneSelected : MonoBehaviour{
             }
         }
 
-        Boolean hit = false;
+        bool hit = false;
 
         foreach (Touch touch in Input.touches) {
             if (touch.phase == TouchPhase.Stationary || touch.phase == TouchPhase.Moved) {
@@ -141,14 +138,8 @@ public class PlaneSelected : MonoBehaviour{
         }
     }
 
-    public Boolean ShouldShowRateAlert(int planeIndex) {
-        int num;
-        if (planeIndex < 3) {
-            num = Locks.rateAlertShown != 1 ? (Locks.numberOfPlays > 1 ? 1 : 0) : 0;
-        } else {
-            num = 0;
-        }
-        return (System.Boolean) (num != 0);
+    public bool ShouldShowRateAlert(int planeIndex) {
+        return planeIndex < 3 && Locks.rateAlertShown != 1 && Locks.numberOfPlays > 1;
     }
 
     public void OnAlertClose() {

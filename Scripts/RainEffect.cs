@@ -7,10 +7,10 @@ public class RainEffect : MonoBehaviour {
     ParticleEmitter particle;
     private ParticleSystem system;
     private ParticleAnimator animator;
-    private Single[] origAlphas;
+    private float[] origAlphas;
 
     public RainEffect() {
-        origAlphas = new Single[5];
+        origAlphas = new float[5];
     }
 
     void Start() {
@@ -30,25 +30,24 @@ public class RainEffect : MonoBehaviour {
             velocity.z = -speed;
             particle.localVelocity = velocity;
 
-            var y = speed - 40;
-            y = Mathf.Clamp(y, 10, y);
+            var z = speed - 40;
+            z = Mathf.Clamp(z, 10, z);
 
             Vector3 position = transform.localPosition;
-            position.z = y;
+            position.z = z;
             transform.localPosition = position;
 
-            var x = Mathf.Clamp(speed * 0.55f, 20, 70);
             position = transform.localPosition;
-            position.y = x;
+            position.y = Mathf.Clamp(speed * 0.55f, 20, 70);
             transform.localPosition = position;
 
-            var array1 = animator.colorAnimation;
+            var colors = animator.colorAnimation;
             for (int i = 0; i < animator.colorAnimation.Length; i++) {
                 var factor = Mathf.Clamp(50 / speed, 1, 2);
-                array1[i].a = origAlphas[i] * factor;
+                colors[i].a = origAlphas[i] * factor;
             }
 
-            animator.colorAnimation = array1;
+            animator.colorAnimation = colors;
         }
     }
 

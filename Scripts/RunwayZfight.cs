@@ -5,7 +5,7 @@ using System;
 public class RunwayZfight : MonoBehaviour {
     Settings settings;
     private float origY;
-    private Boolean done;
+    private bool done;
 
     void Start() {
         settings = (Settings) GameObject.Find("Settings").GetComponent(typeof(Settings));
@@ -14,23 +14,20 @@ public class RunwayZfight : MonoBehaviour {
 
     void Update() {
         if (settings.planeMovement.grounded || done) {
-            var x = origY;
             Vector3 position = transform.position;
-            position.y = x;
+            position.y = origY;
             transform.position = position;
         } else {
-            var x = Mathf.Lerp(origY, origY + 3, (settings.planeMovement.transform.position.y - transform.position.y) * 0.001f);
             Vector3 position = transform.position;
-            position.y = x;
+            position.y = Mathf.Lerp(origY, origY + 3, (settings.planeMovement.transform.position.y - transform.position.y) * 0.001f);
             transform.position = position;
         }
     }
 
     public void Done() {
         done = true;
-        var x = origY;
         Vector3 position = transform.position;
-        position.y = x;
+        position.y = origY;
         transform.position = position;
     }
 
