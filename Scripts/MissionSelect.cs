@@ -54,8 +54,8 @@ public class MissionSelect : MonoBehaviour
 	public virtual void  Start()
 	{
 		Resources.UnloadUnusedAssets();
-		locks = (Locks) GameObject.Find("Locks").GetComponent(typeof(Locks));
-		if ((Locks.device == Device.iPhone && Screen.width >= 1136))
+		locks = GameObject.Find("Locks").GetComponent<Locks>();
+		if (Locks.device == Device.iPhone && Screen.width >= 1136)
 		{
 			longiPhone = true;
 		}
@@ -75,7 +75,7 @@ public class MissionSelect : MonoBehaviour
 		float w2 = factor * 0.7f;
 		float h2 = (menuLogo.pixelInset.y - (w2 * 1.8f)) - tempFactor;
 		h2 = (menuLogo.pixelInset.y - (w2 * 1.2f)) - tempFactor;
-		if ((this.longiPhone))
+		if (this.longiPhone)
 		{
 			h2 += w2 * 0.7f;
 		}
@@ -99,36 +99,36 @@ public class MissionSelect : MonoBehaviour
 		SetAcceptInput(true);
 	}
 	
-	public virtual void  SetAcceptInput(bool  b)
+	public virtual void  SetAcceptInput(bool  accept)
 	{
-		acceptInput = b;
-		(((SelectMissionButton) border1.GetComponent(typeof(SelectMissionButton)))).acceptInput = b;
-		(((SelectMissionButton) border2.GetComponent(typeof(SelectMissionButton)))).acceptInput = b;
-		(((SelectMissionButton) border3.GetComponent(typeof(SelectMissionButton)))).acceptInput = b;
-		(((SelectMissionButton) border4.GetComponent(typeof(SelectMissionButton)))).acceptInput = b;
-		(((SelectMissionButton) border5.GetComponent(typeof(SelectMissionButton)))).acceptInput = b;
-		(((SelectMissionButton) border6.GetComponent(typeof(SelectMissionButton)))).acceptInput = b;
-		(((SelectMissionButton) border7.GetComponent(typeof(SelectMissionButton)))).acceptInput = b;
-		(((SelectMissionButton) border8.GetComponent(typeof(SelectMissionButton)))).acceptInput = b;
-		(((HighlightButton) border1.GetComponent(typeof(HighlightButton)))).acceptInput = b;
-		(((HighlightButton) border2.GetComponent(typeof(HighlightButton)))).acceptInput = b;
-		(((HighlightButton) border3.GetComponent(typeof(HighlightButton)))).acceptInput = b;
-		(((HighlightButton) border4.GetComponent(typeof(HighlightButton)))).acceptInput = b;
-		(((HighlightButton) border5.GetComponent(typeof(HighlightButton)))).acceptInput = b;
-		(((HighlightButton) border6.GetComponent(typeof(HighlightButton)))).acceptInput = b;
-		(((HighlightButton) border7.GetComponent(typeof(HighlightButton)))).acceptInput = b;
-		(((HighlightButton) border8.GetComponent(typeof(HighlightButton)))).acceptInput = b;
-		backButton.SetAcceptInput(b);
-		if (b)
+		acceptInput = accept;
+		border1.GetComponent<SelectMissionButton>().acceptInput = accept;
+		border2.GetComponent<SelectMissionButton>().acceptInput = accept;
+		border3.GetComponent<SelectMissionButton>().acceptInput = accept;
+		border4.GetComponent<SelectMissionButton>().acceptInput = accept;
+		border5.GetComponent<SelectMissionButton>().acceptInput = accept;
+		border6.GetComponent<SelectMissionButton>().acceptInput = accept;
+		border7.GetComponent<SelectMissionButton>().acceptInput = accept;
+		border8.GetComponent<SelectMissionButton>().acceptInput = accept;
+		border1.GetComponent<HighlightButton>().acceptInput = accept;
+		border2.GetComponent<HighlightButton>().acceptInput = accept;
+		border3.GetComponent<HighlightButton>().acceptInput = accept;
+		border4.GetComponent<HighlightButton>().acceptInput = accept;
+		border5.GetComponent<HighlightButton>().acceptInput = accept;
+		border6.GetComponent<HighlightButton>().acceptInput = accept;
+		border7.GetComponent<HighlightButton>().acceptInput = accept;
+		border8.GetComponent<HighlightButton>().acceptInput = accept;
+		backButton.SetAcceptInput(accept);
+		if (accept)
 		{
-			(((HighlightButton) border1.GetComponent(typeof(HighlightButton)))).selected = false;
-			(((HighlightButton) border2.GetComponent(typeof(HighlightButton)))).selected = false;
-			(((HighlightButton) border3.GetComponent(typeof(HighlightButton)))).selected = false;
-			(((HighlightButton) border4.GetComponent(typeof(HighlightButton)))).selected = false;
-			(((HighlightButton) border5.GetComponent(typeof(HighlightButton)))).selected = false;
-			(((HighlightButton) border6.GetComponent(typeof(HighlightButton)))).selected = false;
-			(((HighlightButton) border7.GetComponent(typeof(HighlightButton)))).selected = false;
-			(((HighlightButton) border8.GetComponent(typeof(HighlightButton)))).selected = false;
+			border1.GetComponent<HighlightButton>().selected = false;
+			border2.GetComponent<HighlightButton>().selected = false;
+			border3.GetComponent<HighlightButton>().selected = false;
+			border4.GetComponent<HighlightButton>().selected = false;
+			border5.GetComponent<HighlightButton>().selected = false;
+			border6.GetComponent<HighlightButton>().selected = false;
+			border7.GetComponent<HighlightButton>().selected = false;
+			border8.GetComponent<HighlightButton>().selected = false;
 		}
 	}
 	
@@ -146,10 +146,10 @@ public class MissionSelect : MonoBehaviour
 	
 	public virtual void  ClearLock(GUITexture button, int planeIndex)
 	{
-		SelectMissionButton smb = (SelectMissionButton) button.GetComponent(typeof(SelectMissionButton));
-		if ((smb.planeIndex == planeIndex && (bool) smb.lockGUITexture))
+		SelectMissionButton missionButton = button.GetComponent<SelectMissionButton>();
+		if (missionButton.planeIndex == planeIndex && missionButton.lockGUITexture)
 		{
-			smb.lockGUITexture.enabled = false;
+			missionButton.lockGUITexture.enabled = false;
 		}
 	}
 	
@@ -167,10 +167,10 @@ public class MissionSelect : MonoBehaviour
 	
 	public virtual void  createMissionButton(GUITexture border, GUIText descriptionGuiText, GUIText distanceCoinsGuiText, int planeIndex, float yLocation)
 	{
-		while ((planeIndex == - 1))
+		while (planeIndex == - 1)
 		{
 			planeIndex = UnityEngine.Random.Range(0, 41);
-			if ((planeIndex == 9 || planeIndex == 10))
+			if (planeIndex == 9 || planeIndex == 10)
 			{
 				planeIndex = - 1;
 			}
@@ -178,7 +178,7 @@ public class MissionSelect : MonoBehaviour
 			{
 				foreach(int planeIndx in this.planes)
 				{
-					if ((planeIndex == planeIndx))
+					if (planeIndex == planeIndx)
 					{
 						planeIndex = - 1;
 						break;
@@ -188,42 +188,42 @@ public class MissionSelect : MonoBehaviour
 		}
 		planes.Add(planeIndex);
 		int cargoPackageLevel = UnityEngine.Random.Range(cargoMax[planeIndex] / 2, cargoMax[planeIndex] + 1);
-		if ((cargoPackageLevel < 1))
+		if (cargoPackageLevel < 1)
 		{
 			cargoPackageLevel = 1;
 		}
 		string cargoNoun = string.Empty;
-		if ((cargoType[planeIndex] == 0))
+		if (cargoType[planeIndex] == 0)
 		{
 			cargoNoun = "passengers";
 		}
 		else
 		{
-			if ((cargoType[planeIndex] == 1))
+			if (cargoType[planeIndex] == 1)
 			{
 				cargoNoun = "cargo";
 			}
 			else
 			{
-				if ((cargoType[planeIndex] == 2))
+				if (cargoType[planeIndex] == 2)
 				{
 					cargoNoun = "President";
 				}
 				else
 				{
-					if ((cargoType[planeIndex] == 3))
+					if (cargoType[planeIndex] == 3)
 					{
 						cargoNoun = "bombs";
 					}
 					else
 					{
-						if ((cargoType[planeIndex] == 4))
+						if (cargoType[planeIndex] == 4)
 						{
 							cargoNoun = "secret documents";
 						}
 						else
 						{
-							if ((cargoType[planeIndex] == 5))
+							if (cargoType[planeIndex] == 5)
 							{
 								cargoNoun = "missiles";
 							}
@@ -233,88 +233,80 @@ public class MissionSelect : MonoBehaviour
 			}
 		}
 		float w = factor * 0.7f;
-		GameObject newButton = ((GameObject) UnityEngine.Object.Instantiate(this.planeButtons[planeIndex]));
+		GameObject newButton = (GameObject) UnityEngine.Object.Instantiate(this.planeButtons[planeIndex]);
 		newButton.SetActive(true);
 		newButton.guiTexture.pixelInset = new Rect(factor * 0.8f, yLocation, w * 2, w);
 		newButton.guiTexture.pixelInset = new Rect(factor * 0.3f, yLocation, w * 2.0f, w);
-		if ((locks.planeLockStatus[planeIndex] > 0 && locks.planeLockStatus[planeIndex] != 4))
+		if (locks.planeLockStatus[planeIndex] > 0 && locks.planeLockStatus[planeIndex] != 4)
 		{
-			GUITexture lockTemplateGUITexture = null;
-			lockTemplateGUITexture = this.lockPrefabs[locks.planeLockStatus[planeIndex]];
-			GUITexture lockGUITexture = ((GUITexture) UnityEngine.Object.Instantiate(lockTemplateGUITexture, new Vector3(0, 0, 8), Quaternion.identity));
+			GUITexture lockTemplateGUITexture = this.lockPrefabs[locks.planeLockStatus[planeIndex]];
+			GUITexture lockGUITexture = (GUITexture) UnityEngine.Object.Instantiate(lockTemplateGUITexture, new Vector3(0, 0, 8), Quaternion.identity);
 			lockGUITexture.gameObject.SetActive(true);
 			lockGUITexture.pixelInset = lockTemplateGUITexture.pixelInset;
 			float pad = - lockGUITexture.pixelInset.width / 6;
-			float tempX = (newButton.guiTexture.pixelInset.xMax - lockGUITexture.pixelInset.width) - pad;
-			Rect rect = lockGUITexture.pixelInset;
-			rect.x = tempX;
-			lockGUITexture.pixelInset = rect;
-			float tempY = (newButton.guiTexture.pixelInset.yMax - lockGUITexture.pixelInset.height) - pad;
-			Rect rect2 = lockGUITexture.pixelInset;
-			rect2.y = tempY;
-			lockGUITexture.pixelInset = rect2;
-			(((SelectMissionButton) border.gameObject.GetComponent(typeof(SelectMissionButton)))).lockGUITexture = lockGUITexture;
+			Rect inset = lockGUITexture.pixelInset;
+			inset.x = newButton.guiTexture.pixelInset.xMax - lockGUITexture.pixelInset.width - pad;
+			lockGUITexture.pixelInset = inset;
+			inset = lockGUITexture.pixelInset;
+			inset.y = newButton.guiTexture.pixelInset.yMax - lockGUITexture.pixelInset.height - pad;
+			lockGUITexture.pixelInset = inset;
+			border.gameObject.GetComponent<SelectMissionButton>().lockGUITexture = lockGUITexture;
 		}
 		border.pixelInset = new Rect(factor * 2.4f, yLocation, factor * 8f, w);
-		if ((longiPhone))
+		if (longiPhone)
 		{
-			float tempW = border.pixelInset.width + (w * 1.5f);
-			Rect rect3 = border.pixelInset;
-			rect3.width = tempW;
-			border.pixelInset = rect3;
+			Rect inset = border.pixelInset;
+			inset.width = border.pixelInset.width + w * 1.5f;
+			border.pixelInset = inset;
 		}
 		border.pixelInset = new Rect(factor * 1.8f, yLocation, factor * 9.5f, w);
 		int takeoffAirport = UnityEngine.Random.Range(1, 9);
-		if ((Game.lastPlaneLocation))
+		if (Game.lastPlaneLocation)
 		{
 			takeoffAirport = Game.lastAirport;
 		}
 		int destinationAirport = UnityEngine.Random.Range(1, 9);
-		while ((destinationAirport == takeoffAirport))
+		while (destinationAirport == takeoffAirport)
 		{
 			destinationAirport = UnityEngine.Random.Range(1, 9);
 		}
 		descriptionGuiText.text = ("Fly " + cargoPackageLevel + " " + cargoNoun + " from " + airportNames[takeoffAirport] + " to " + airportNames[destinationAirport]);
-		SelectMissionButton takeoffGUIText = ((SelectMissionButton) border.gameObject.GetComponent("SelectMissionButton"));
-		takeoffGUIText.takeoffAirport = takeoffAirport;
-		takeoffGUIText.destinationAirport = destinationAirport;
-		takeoffGUIText.planeIndex = planeIndex;
+		SelectMissionButton missionButton = border.gameObject.GetComponent<SelectMissionButton>();
+		missionButton.takeoffAirport = takeoffAirport;
+		missionButton.destinationAirport = destinationAirport;
+		missionButton.planeIndex = planeIndex;
 		descriptionGuiText.fontSize = fontSize;
 		descriptionGuiText.material.color = Color.black;
-		float tempX2 = border.pixelInset.x + (factor * 0.2f);
 		Vector2 pixelOffset = descriptionGuiText.pixelOffset;
-		pixelOffset.x = tempX2;
+		pixelOffset.x = border.pixelInset.x + factor * 0.2f;
 		descriptionGuiText.pixelOffset = pixelOffset;
-		float tempY2 = border.pixelInset.y + (border.pixelInset.height / 2) + 0f;
-		Vector2 pixelOffset2 = descriptionGuiText.pixelOffset;
-		pixelOffset2.y = tempY2;
-		descriptionGuiText.pixelOffset = pixelOffset2;
+		pixelOffset = descriptionGuiText.pixelOffset;
+		pixelOffset.y = border.pixelInset.y + border.pixelInset.height / 2;
+		descriptionGuiText.pixelOffset = pixelOffset;
 		float scaleRatio = 1.3f;
 		descriptionGuiText.fontSize = (int) (fontSize * scaleRatio);
 		descriptionGuiText.fontStyle = FontStyle.Normal;
 		int distance = computeDistance(takeoffAirport, destinationAirport);
-		string guiText = "Distance: ";
-		if ((distance < 100))
+		string distanceCoins = "Distance: ";
+		if (distance < 100)
 		{
-			guiText += "  ";
+			distanceCoins += "  ";
 		}
 		float coins = Mathf.Round((cargoPackageLevel * distance * 0.01f) * this.coinMultiplier[planeIndex]);
-		if ((coins == 666)) {
+		if (coins == 666) {
 			coins = 665;
 		}
-		takeoffGUIText.missionReward = (int) coins;
-		guiText += distance + " miles   Coins: " + coins;
-		distanceCoinsGuiText.text = guiText;
+		missionButton.missionReward = (int) coins;
+		distanceCoins += distance + " miles   Coins: " + coins;
+		distanceCoinsGuiText.text = distanceCoins;
 		distanceCoinsGuiText.fontSize = fontSize;
 		distanceCoinsGuiText.material.color = Color.black;
-		float tempX3 = border.pixelInset.x + border.pixelInset.width - (factor * 0.2f);
-		Vector2 pixelOffset3 = distanceCoinsGuiText.pixelOffset;
-		pixelOffset3.x = tempX3;
-		distanceCoinsGuiText.pixelOffset = pixelOffset3;
-		float tempY3 = border.pixelInset.y + (border.pixelInset.height / 2) + 0f;
-		Vector2 pixelOffset4 = distanceCoinsGuiText.pixelOffset;
-		pixelOffset4.y = tempY3;
-		distanceCoinsGuiText.pixelOffset = pixelOffset4;
+		pixelOffset = distanceCoinsGuiText.pixelOffset;
+		pixelOffset.x = border.pixelInset.x + border.pixelInset.width - factor * 0.2f;
+		distanceCoinsGuiText.pixelOffset = pixelOffset;
+		pixelOffset = distanceCoinsGuiText.pixelOffset;
+		pixelOffset.y = border.pixelInset.y + border.pixelInset.height / 2;
+		distanceCoinsGuiText.pixelOffset = pixelOffset;
 		distanceCoinsGuiText.fontSize = (int) (fontSize * scaleRatio);
 		distanceCoinsGuiText.fontStyle = FontStyle.Normal;
 	}
@@ -322,51 +314,51 @@ public class MissionSelect : MonoBehaviour
 	public virtual int computeDistance(int takeoffAirport, int destinationAirport)
 	{
 		int distance = 0;
-		if ((takeoffAirport == 1))
+		if (takeoffAirport == 1)
 		{
-			if ((destinationAirport == 1))
+			if (destinationAirport == 1)
 			{
 				distance = 0;
 			}
 			else
 			{
-				if ((destinationAirport == 2))
+				if (destinationAirport == 2)
 				{
 					distance = 681;
 				}
 				else
 				{
-					if ((destinationAirport == 3))
+					if (destinationAirport == 3)
 					{
 						distance = 706;
 					}
 					else
 					{
-						if ((destinationAirport == 4))
+						if (destinationAirport == 4)
 						{
 							distance = 609;
 						}
 						else
 						{
-							if ((destinationAirport == 5))
+							if (destinationAirport == 5)
 							{
 								distance = 692;
 							}
 							else
 							{
-								if ((destinationAirport == 6))
+								if (destinationAirport == 6)
 								{
 									distance = 844;
 								}
 								else
 								{
-									if ((destinationAirport == 7))
+									if (destinationAirport == 7)
 									{
 										distance = 566;
 									}
 									else
 									{
-										if ((destinationAirport == 8))
+										if (destinationAirport == 8)
 										{
 											distance = 584;
 										}
@@ -380,51 +372,51 @@ public class MissionSelect : MonoBehaviour
 		}
 		else
 		{
-			if ((takeoffAirport == 2))
+			if (takeoffAirport == 2)
 			{
-				if ((destinationAirport == 1))
+				if (destinationAirport == 1)
 				{
 					distance = 681;
 				}
 				else
 				{
-					if ((destinationAirport == 2))
+					if (destinationAirport == 2)
 					{
 						distance = 0;
 					}
 					else
 					{
-						if ((destinationAirport == 3))
+						if (destinationAirport == 3)
 						{
 							distance = 71;
 						}
 						else
 						{
-							if ((destinationAirport == 4))
+							if (destinationAirport == 4)
 							{
 								distance = 1284;
 							}
 							else
 							{
-								if ((destinationAirport == 5))
+								if (destinationAirport == 5)
 								{
 									distance = 696;
 								}
 								else
 								{
-									if ((destinationAirport == 6))
+									if (destinationAirport == 6)
 									{
 										distance = 1466;
 									}
 									else
 									{
-										if ((destinationAirport == 7))
+										if (destinationAirport == 7)
 										{
 											distance = 1099;
 										}
 										else
 										{
-											if ((destinationAirport == 8))
+											if (destinationAirport == 8)
 											{
 												distance = 709;
 											}
@@ -438,51 +430,51 @@ public class MissionSelect : MonoBehaviour
 			}
 			else
 			{
-				if ((takeoffAirport == 3))
+				if (takeoffAirport == 3)
 				{
-					if ((destinationAirport == 1))
+					if (destinationAirport == 1)
 					{
 						distance = 706;
 					}
 					else
 					{
-						if ((destinationAirport == 2))
+						if (destinationAirport == 2)
 						{
 							distance = 71;
 						}
 						else
 						{
-							if ((destinationAirport == 3))
+							if (destinationAirport == 3)
 							{
 								distance = 0;
 							}
 							else
 							{
-								if ((destinationAirport == 4))
+								if (destinationAirport == 4)
 								{
 									distance = 1301;
 								}
 								else
 								{
-									if ((destinationAirport == 5))
+									if (destinationAirport == 5)
 									{
 										distance = 765;
 									}
 									else
 									{
-										if ((destinationAirport == 6))
+										if (destinationAirport == 6)
 										{
 											distance = 1508;
 										}
 										else
 										{
-											if ((destinationAirport == 7))
+											if (destinationAirport == 7)
 											{
 												distance = 1092;
 											}
 											else
 											{
-												if ((destinationAirport == 8))
+												if (destinationAirport == 8)
 												{
 													distance = 675;
 												}
@@ -496,51 +488,51 @@ public class MissionSelect : MonoBehaviour
 				}
 				else
 				{
-					if ((takeoffAirport == 4))
+					if (takeoffAirport == 4)
 					{
-						if ((destinationAirport == 1))
+						if (destinationAirport == 1)
 						{
 							distance = 609;
 						}
 						else
 						{
-							if ((destinationAirport == 2))
+							if (destinationAirport == 2)
 							{
 								distance = 1284;
 							}
 							else
 							{
-								if ((destinationAirport == 3))
+								if (destinationAirport == 3)
 								{
 									distance = 1301;
 								}
 								else
 								{
-									if ((destinationAirport == 4))
+									if (destinationAirport == 4)
 									{
 										distance = 0;
 									}
 									else
 									{
-										if ((destinationAirport == 5))
+										if (destinationAirport == 5)
 										{
 											distance = 1183;
 										}
 										else
 										{
-											if ((destinationAirport == 6))
+											if (destinationAirport == 6)
 											{
 												distance = 584;
 											}
 											else
 											{
-												if ((destinationAirport == 7))
+												if (destinationAirport == 7)
 												{
 													distance = 452;
 												}
 												else
 												{
-													if ((destinationAirport == 8))
+													if (destinationAirport == 8)
 													{
 														distance = 919;
 													}
@@ -554,51 +546,51 @@ public class MissionSelect : MonoBehaviour
 					}
 					else
 					{
-						if ((takeoffAirport == 5))
+						if (takeoffAirport == 5)
 						{
-							if ((destinationAirport == 1))
+							if (destinationAirport == 1)
 							{
 								distance = 692;
 							}
 							else
 							{
-								if ((destinationAirport == 2))
+								if (destinationAirport == 2)
 								{
 									distance = 696;
 								}
 								else
 								{
-									if ((destinationAirport == 3))
+									if (destinationAirport == 3)
 									{
 										distance = 765;
 									}
 									else
 									{
-										if ((destinationAirport == 4))
+										if (destinationAirport == 4)
 										{
 											distance = 1183;
 										}
 										else
 										{
-											if ((destinationAirport == 5))
+											if (destinationAirport == 5)
 											{
 												distance = 0;
 											}
 											else
 											{
-												if ((destinationAirport == 6))
+												if (destinationAirport == 6)
 												{
 													distance = 1061;
 												}
 												else
 												{
-													if ((destinationAirport == 7))
+													if (destinationAirport == 7)
 													{
 														distance = 1256;
 													}
 													else
 													{
-														if ((destinationAirport == 8))
+														if (destinationAirport == 8)
 														{
 															distance = 1150;
 														}
@@ -612,51 +604,51 @@ public class MissionSelect : MonoBehaviour
 						}
 						else
 						{
-							if ((takeoffAirport == 6))
+							if (takeoffAirport == 6)
 							{
-								if ((destinationAirport == 1))
+								if (destinationAirport == 1)
 								{
 									distance = 844;
 								}
 								else
 								{
-									if ((destinationAirport == 2))
+									if (destinationAirport == 2)
 									{
 										distance = 1466;
 									}
 									else
 									{
-										if ((destinationAirport == 3))
+										if (destinationAirport == 3)
 										{
 											distance = 1508;
 										}
 										else
 										{
-											if ((destinationAirport == 4))
+											if (destinationAirport == 4)
 											{
 												distance = 584;
 											}
 											else
 											{
-												if ((destinationAirport == 5))
+												if (destinationAirport == 5)
 												{
 													distance = 1061;
 												}
 												else
 												{
-													if ((destinationAirport == 6))
+													if (destinationAirport == 6)
 													{
 														distance = 0;
 													}
 													else
 													{
-														if ((destinationAirport == 7))
+														if (destinationAirport == 7)
 														{
 															distance = 1006;
 														}
 														else
 														{
-															if ((destinationAirport == 8))
+															if (destinationAirport == 8)
 															{
 																distance = 1362;
 															}
@@ -670,51 +662,51 @@ public class MissionSelect : MonoBehaviour
 							}
 							else
 							{
-								if ((takeoffAirport == 7))
+								if (takeoffAirport == 7)
 								{
-									if ((destinationAirport == 1))
+									if (destinationAirport == 1)
 									{
 										distance = 566;
 									}
 									else
 									{
-										if ((destinationAirport == 2))
+										if (destinationAirport == 2)
 										{
 											distance = 1099;
 										}
 										else
 										{
-											if ((destinationAirport == 3))
+											if (destinationAirport == 3)
 											{
 												distance = 1092;
 											}
 											else
 											{
-												if ((destinationAirport == 4))
+												if (destinationAirport == 4)
 												{
 													distance = 452;
 												}
 												else
 												{
-													if ((destinationAirport == 5))
+													if (destinationAirport == 5)
 													{
 														distance = 1256;
 													}
 													else
 													{
-														if ((destinationAirport == 6))
+														if (destinationAirport == 6)
 														{
 															distance = 1006;
 														}
 														else
 														{
-															if ((destinationAirport == 7))
+															if (destinationAirport == 7)
 															{
 																distance = 0;
 															}
 															else
 															{
-																if ((destinationAirport == 8))
+																if (destinationAirport == 8)
 																{
 																	distance = 537;
 																}
@@ -728,51 +720,51 @@ public class MissionSelect : MonoBehaviour
 								}
 								else
 								{
-									if ((takeoffAirport == 8))
+									if (takeoffAirport == 8)
 									{
-										if ((destinationAirport == 1))
+										if (destinationAirport == 1)
 										{
 											distance = 584;
 										}
 										else
 										{
-											if ((destinationAirport == 2))
+											if (destinationAirport == 2)
 											{
 												distance = 709;
 											}
 											else
 											{
-												if ((destinationAirport == 3))
+												if (destinationAirport == 3)
 												{
 													distance = 675;
 												}
 												else
 												{
-													if ((destinationAirport == 4))
+													if (destinationAirport == 4)
 													{
 														distance = 919;
 													}
 													else
 													{
-														if ((destinationAirport == 5))
+														if (destinationAirport == 5)
 														{
 															distance = 1150;
 														}
 														else
 														{
-															if ((destinationAirport == 6))
+															if (destinationAirport == 6)
 															{
 																distance = 1362;
 															}
 															else
 															{
-																if ((destinationAirport == 7))
+																if (destinationAirport == 7)
 																{
 																	distance = 537;
 																}
 																else
 																{
-																	if ((destinationAirport == 8))
+																	if (destinationAirport == 8)
 																	{
 																		distance = 0;
 																	}

@@ -19,38 +19,38 @@ public class Pause : MonoBehaviour
 	public virtual void  Start()
 	{
 		buttonPause.pixelInset = new Rect(Screen.width * 0.86f, Screen.height * 0.86f, Screen.height * 0.1f, Screen.height * 0.1f);
-		if ((Locks.device == Device.iPhone))
+		if (Locks.device == Device.iPhone)
 		{
 			buttonPause.pixelInset = new Rect(Screen.width - (Screen.height * 0.19f), Screen.height * 0.83f, Screen.height * 0.15f, Screen.height * 0.15f);
 		}
 		else
 		{
-			if ((Locks.device == Device.AndroidPhone))
+			if (Locks.device == Device.AndroidPhone)
 			{
 				buttonPause.pixelInset = new Rect(Screen.width - (Screen.height * 0.19f), Screen.height * 0.83f, Screen.height * 0.15f, Screen.height * 0.15f);
 			}
 			else
 			{
-				if ((Locks.device == Device.AndroidTablet))
+				if (Locks.device == Device.AndroidTablet)
 				{
 					buttonPause.pixelInset = new Rect(Screen.width * 0.92f, Screen.height * 0.86f, Screen.height * 0.1f, Screen.height * 0.1f);
 				}
 			}
 		}
 		button1x.pixelInset = new Rect(Screen.width * 0.76f, Screen.height * 0.86f, Screen.height * 0.1f, Screen.height * 0.1f);
-		if ((Locks.device == Device.iPhone))
+		if (Locks.device == Device.iPhone)
 		{
 			button1x.pixelInset = new Rect(Screen.width - (Screen.height * 0.39f), Screen.height * 0.83f, Screen.height * 0.15f, Screen.height * 0.15f);
 		}
 		else
 		{
-			if ((Locks.device == Device.AndroidPhone))
+			if (Locks.device == Device.AndroidPhone)
 			{
 				button1x.pixelInset = new Rect(Screen.width - (Screen.height * 0.39f), Screen.height * 0.83f, Screen.height * 0.15f, Screen.height * 0.15f);
 			}
 			else
 			{
-				if ((Locks.device == Device.AndroidTablet))
+				if (Locks.device == Device.AndroidTablet)
 				{
 					button1x.pixelInset = new Rect(Screen.width * 0.83f, Screen.height * 0.86f, Screen.height * 0.1f, Screen.height * 0.1f);
 				}
@@ -69,7 +69,7 @@ public class Pause : MonoBehaviour
 	public virtual void  SwitchPlane()
 	{
 		int planeIndex = Settings.planeIndex;
-		if ((settings.debug || planeIndex == 0 || planeIndex == 1 || planeIndex == 3))
+		if (settings.debug || planeIndex == 0 || planeIndex == 1 || planeIndex == 3)
 		{
 			button1x.gameObject.SetActive(true);
 			button2x.gameObject.SetActive(false);
@@ -83,20 +83,15 @@ public class Pause : MonoBehaviour
 	
 	public virtual void  OnApplicationPause(bool  pause)
 	{
-		if ((pause && !this.pauseIsActive && !(Time.timeScale <= 0)))
+		if (pause && !this.pauseIsActive && !(Time.timeScale <= 0))
 		{
 			SetPause(pause, true);
 		}
-		if ((!pause && this.pauseIsActive))
+		if (!pause && this.pauseIsActive)
 		{
-			int n = 0;
-			Camera[] cameras = settings.cameras;
-			int cameraCount = cameras.Length;
-			while (n < cameraCount)
+			foreach (Camera camera in settings.cameras)
 			{
-				AudioListener al = ((AudioListener) cameras[n].gameObject.GetComponent("AudioListener"));
 				AudioListener.pause = true;
-				n++;
 			}
 		}
 	}
@@ -104,31 +99,26 @@ public class Pause : MonoBehaviour
 	public virtual void  SetPause(bool  pause, bool  buttons)
 	{
 		pauseIsActive = pause;
-		if ((pause))
+		if (pause)
 		{
 			Time.timeScale = 0;
 		}
 		else
 		{
 			Time.timeScale = timeScale;
-			if ((settings.soundOn))
+			if (settings.soundOn)
 			{
-				((PlaneMovement) settings.target.gameObject.GetComponent(typeof(PlaneMovement))).SoundOn();
+				settings.target.gameObject.GetComponent<PlaneMovement>().SoundOn();
 			}
 		}
-		if ((settings.soundOn || pause))
+		if (settings.soundOn || pause)
 		{
-			int n = 0;
-			Camera[] cameras = settings.cameras;
-			int cameraCount = cameras.Length;
-			while (n < cameraCount)
+			foreach (Camera camera in settings.cameras)
 			{
-				AudioListener al = ((AudioListener) cameras[n].gameObject.GetComponent("AudioListener"));
 				AudioListener.pause = pause;
-				n++;
 			}
 		}
-		if ((buttons))
+		if (buttons)
 		{
 			buttonMainMenu.gameObject.SetActive(pause);
 			buttonBackToGame.gameObject.SetActive(pause);
@@ -138,37 +128,33 @@ public class Pause : MonoBehaviour
 	
 	public virtual void  Update()
 	{
-		Vector2 curPosition = new Vector2();
-		if ((!(settings.inputOK)))
+		if (!settings.inputOK)
 		{
 			return ;
 		}
-		Touch[] touches = Input.touches;
-		int touchCount = touches.Length;
-		for (int n = 0; n < touchCount; n++)
+		foreach (Touch touch in Input.touches)
 		{
-			Touch touch = touches[n];
-			curPosition = touch.position;
-			if ((touch.phase == TouchPhase.Ended))
+			Vector2 curPosition = touch.position;
+			if (touch.phase == TouchPhase.Ended)
 			{
-				if ((this.buttonPause.HitTest(curPosition)))
+				if (this.buttonPause.HitTest(curPosition))
 				{
-					if ((!pauseIsActive))
+					if (!pauseIsActive)
 					{
 						SetPause(true, true);
 					}
 					else
 					{
-						if ((pauseIsActive))
+						if (pauseIsActive)
 						{
 							SetPause(false, true);
 						}
 					}
 				}
-				if ((button1x.gameObject.activeSelf && button1x.HitTest(curPosition)))
+				if (button1x.gameObject.activeSelf && button1x.HitTest(curPosition))
 				{
 					timeScale = 2.5f;
-					if ((!pauseIsActive))
+					if (!pauseIsActive)
 					{
 						Time.timeScale = timeScale;
 					}
@@ -177,10 +163,10 @@ public class Pause : MonoBehaviour
 				}
 				else
 				{
-					if ((button2x.gameObject.activeSelf && button2x.HitTest(curPosition)))
+					if (button2x.gameObject.activeSelf && button2x.HitTest(curPosition))
 					{
 						timeScale = 1f;
-						if ((!pauseIsActive))
+						if (!pauseIsActive)
 						{
 							Time.timeScale = timeScale;
 						}
@@ -188,18 +174,18 @@ public class Pause : MonoBehaviour
 						button2x.gameObject.SetActive(false);
 					}
 				}
-				if ((pauseIsActive))
+				if (pauseIsActive)
 				{
-					if ((this.buttonMainMenu.HitTest(curPosition)))
+					if (this.buttonMainMenu.HitTest(curPosition))
 					{
 						SetPause(false, true);
 						Application.LoadLevel("MainMenu");
 					}
-					if ((this.buttonExitGame.HitTest(curPosition)))
+					if (this.buttonExitGame.HitTest(curPosition))
 					{
 						Application.Quit();
 					}
-					if ((this.buttonBackToGame.HitTest(curPosition)))
+					if (this.buttonBackToGame.HitTest(curPosition))
 					{
 						SetPause(false, true);
 					}
