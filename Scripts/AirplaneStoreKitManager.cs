@@ -142,7 +142,7 @@ public class AirplaneStoreKitManager : Prime31.MonoBehaviourGUI
 			Debug.Log("********************************  ASKM restoreTransactionsFailed: " + error);
 			restoreNotify.SendMessage("RestoreFailed");
 		}
-		restoreNotify = null;;
+		restoreNotify = null;
 	}
 	
 	private void restoreTransactionsFinished(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)

@@ -38,8 +38,7 @@ public class Alert : MonoBehaviour
 	/// </summary>
 	public float GetFactor()
 	{
-		float factor = 1f;
-		factor = Screen.height + Screen.width;
+		float factor = Screen.height + Screen.width;
 		factor /= 2;
 		factor *= 0.1f;
 		return factor;
@@ -172,9 +171,9 @@ public class Alert : MonoBehaviour
 	/// <summary>
 	/// Uses Unity's object-to-bool test, so a missing texture is skipped without error.
 	/// </summary>
-	public void SetEnabled(GUITexture guiTexture, bool @bool)
+	public void SetEnabled(GUITexture texture, bool enable)
 	{
-		if (guiTexture)
-			guiTexture.enabled = @bool;
+		if (texture)
+			texture.enabled = enable;
 	}
 }

@@ -39,13 +39,11 @@ public class Coins : MonoBehaviour
 		if (Locks.device == Device.iPad)
 		{
 			guiText.fontSize = 36;
-			float x = 0.914f;
 			Vector3 position = guiText.transform.position;
-			position.x = x;
+			position.x = 0.914f;
 			guiText.transform.position = position;
-			float y = 0.948f;
 			position = guiText.transform.position;
-			position.y = y;
+			position.y = 0.948f;
 			guiText.transform.position = position;
 			guiText.anchor = TextAnchor.LowerLeft;
 
@@ -58,13 +56,11 @@ public class Coins : MonoBehaviour
 		{
 			guiText.fontSize = 16;
 
-			float x = 0.904f;
 			Vector3 position = guiText.transform.position;
-			position.x = x;
+			position.x = 0.904f;
 			guiText.transform.position = position;
-			float y = 0.958f;
 			position = guiText.transform.position;
-			position.y = y;
+			position.y = 0.958f;
 			guiText.transform.position = position;
 			guiText.anchor = TextAnchor.LowerLeft;
 
@@ -78,13 +74,11 @@ public class Coins : MonoBehaviour
 		else if (Locks.os == OS.Android)
 		{
 			guiText.fontSize = 34;
-			float x = 0.904f;
 			Vector3 position = guiText.transform.position;
-			position.x = x;
+			position.x = 0.904f;
 			guiText.transform.position = position;
-			float y = 0.952f;
 			position = guiText.transform.position;
-			position.y = y;
+			position.y = 0.952f;
 			guiText.transform.position = position;
 			guiText.anchor = TextAnchor.LowerLeft;
 

@@ -169,9 +169,7 @@ public class EnvironmentSelect : MonoBehaviour
 
 	{
 
-		GUITexture lockTexture = null;
-
-		lockTexture = lockGUITextures[locks.envLockStatus[environmentIndex]];
+		GUITexture lockTexture = lockGUITextures[locks.envLockStatus[environmentIndex]];
 
 
 

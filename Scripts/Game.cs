@@ -105,7 +105,7 @@ public class Game : MonoBehaviour
 
 		
 
-		PlaneMovement theScript = settings.target.GetComponent<PlaneMovement> ();
+		PlaneMovement planeMovement = settings.target.GetComponent<PlaneMovement> ();
 
 		
 
@@ -141,7 +141,7 @@ public class Game : MonoBehaviour
 
 
 
-		beginRot = theScript.groundedRotation;
+		beginRot = planeMovement.groundedRotation;
 
 			euler = settings.target.transform.rotation.eulerAngles;
 			euler.x = beginRot;
@@ -151,7 +151,7 @@ public class Game : MonoBehaviour
 
 
 
-		theScript.Stop ();
+		planeMovement.Stop ();
 
 		
 

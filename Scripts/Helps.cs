@@ -56,11 +56,9 @@ public class Helps : MonoBehaviour
 
 
 
-	#pragma warning disable 0219
 	private bool buttonBeganInAutoLand;
 
 	private bool joystickDifferent = false;
-	#pragma warning restore 0219
 
 
 
@@ -340,17 +338,17 @@ public class Helps : MonoBehaviour
 
 	{
 
-		int sl = PlayerPrefs.GetInt ("tips_successfulLandings", 0);
+		int successfulLandings = PlayerPrefs.GetInt ("tips_successfulLandings", 0);
 
 
 
-		if (sl < 100)
+		if (successfulLandings < 100)
 
-		sl++;
+		successfulLandings++;
 
 
 
-		PlayerPrefs.SetInt ("tips_successfulLandings", sl);
+		PlayerPrefs.SetInt ("tips_successfulLandings", successfulLandings);
 
 
 
@@ -364,9 +362,9 @@ public class Helps : MonoBehaviour
 
 	{
 
-		int sl = PlayerPrefs.GetInt ("tips_successfulLandings", 0);
+		int successfulLandings = PlayerPrefs.GetInt ("tips_successfulLandings", 0);
 
-		if (sl > 3) {
+		if (successfulLandings > 3) {
 
 			showStopTips = false;
 

@@ -26,18 +26,18 @@ public class InsideCameraScript : MonoBehaviour
 		
 		
 		var currentRotationAngle = transform.eulerAngles.x;
-		var currentRotationAngleY = transform.eulerAngles.z;
+		var currentRotationAngleZ = transform.eulerAngles.z;
 		var currentHeading = transform.eulerAngles.y;
 		var currentHeight = transform.position.y;
 	
 		// Convert the angle into a rotation
 		
 		currentRotationAngle = settings.target.eulerAngles.x;
-		currentRotationAngleY = settings.target.eulerAngles.z;
+		currentRotationAngleZ = settings.target.eulerAngles.z;
 		currentHeading = wantedHeading;
 		currentHeight = wantedHeight;
 		
-		var currentRotation = Quaternion.Euler (currentRotationAngle, currentHeading, currentRotationAngleY);
+		var currentRotation = Quaternion.Euler (currentRotationAngle, currentHeading, currentRotationAngleZ);
 		
 		// Place the camera one unit behind the target
 		transform.position = settings.target.position;
@@ -59,9 +59,9 @@ public class InsideCameraScript : MonoBehaviour
     
     public virtual void OnEnable ()
     {
-		PlaneFollow plane = (PlaneFollow)followCamera.GetComponent("PlaneFollow");
-		height = plane.height;
-		distance = plane.distance;
+		PlaneFollow planeFollow = (PlaneFollow)followCamera.GetComponent("PlaneFollow");
+		height = planeFollow.height;
+		distance = planeFollow.distance;
 		
 		if (settings.useSkyboxCamera)
 			skyboxCamera.gameObject.SetActive (true);

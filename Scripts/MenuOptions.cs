@@ -31,8 +31,7 @@ public class MenuOptions : MonoBehaviour {
 	// Use this for initialization
 	public virtual void Start () {
 		Main();
-		var screenRatio = (float)1;
-		screenRatio = Screen.height + Screen.width;
+		float screenRatio = Screen.height + Screen.width;
 		screenRatio /= 2;
 		screenRatio *= 0.1f;
 		
@@ -141,8 +140,6 @@ public class MenuOptions : MonoBehaviour {
 	// Update is called once per frame
 	public virtual void Update () {
 		Vector2 touchPosition;
-		
-		touchPosition = new Vector2();
 		
 		foreach (Touch touch in Input.touches) {
 			touchPosition = touch.position;

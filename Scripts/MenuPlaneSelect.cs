@@ -65,9 +65,9 @@ public class MenuPlaneSelect : MonoBehaviour {
 		float buttonSizeX = 1;
 		float buttonSizeY = 1;
 		float buttonHeight = 1;
-		float xDivisor = Screen.height + Screen.width;
-		xDivisor/= 2;
-		xDivisor*= 0.1f;
+		float factor = Screen.height + Screen.width;
+		factor/= 2;
+		factor*= 0.1f;
 
 		if (Locks.os == OS.iOS) {
 			gapButtons = 0.095f;
@@ -88,7 +88,7 @@ public class MenuPlaneSelect : MonoBehaviour {
 			
 			background.pixelInset = new Rect(0,0,(float)Screen.width,(float)Screen.height);
 			menuText.pixelInset = new Rect(Screen.width * 0.05f,Screen.height * 0.85f,Screen.width * 0.5f,Screen.width * 0.05f);
-			backgroundCoin.pixelInset = new Rect(Screen.width * 0.82f,Screen.height * 0.93f,xDivisor * 2.5f,xDivisor * 2.5f * 0.25f);
+			backgroundCoin.pixelInset = new Rect(Screen.width * 0.82f,Screen.height * 0.93f,factor * 2.5f,factor * 2.5f * 0.25f);
 			
 			buttonOCessna182.pixelInset = new Rect(Screen.width * gapButtonsY,buttonHeight,buttonSizeY,buttonSizeX);
 			buttonOPitts.pixelInset = new Rect(Screen.width * (gapButtonsY + gapButtons),buttonHeight,buttonSizeY,buttonSizeX);
@@ -162,7 +162,7 @@ public class MenuPlaneSelect : MonoBehaviour {
 		else{
 			gapButtons = 0.095f;
 			gapButtonsY = 0.03f;
-			buttonSizeX = xDivisor * 0.8f;
+			buttonSizeX = factor * 0.8f;
 			buttonSizeY = buttonSizeX * 1.4f;
 			float lockSize = buttonSizeX/3;
 			
@@ -179,7 +179,7 @@ public class MenuPlaneSelect : MonoBehaviour {
 			
 			background.pixelInset = new Rect(0,0,(float)Screen.width,(float)Screen.height);
 			menuText.pixelInset = new Rect(Screen.width * 0.05f,Screen.height * 0.9f,Screen.width * 0.5f,Screen.width * 0.05f);
-			backgroundCoin.pixelInset = new Rect(Screen.width * 0.82f,Screen.height * 0.93f,xDivisor * 2.5f,xDivisor * 2.5f * 0.25f);
+			backgroundCoin.pixelInset = new Rect(Screen.width * 0.82f,Screen.height * 0.93f,factor * 2.5f,factor * 2.5f * 0.25f);
 			
 			buttonHeight = menuText.pixelInset.y - menuText.pixelInset.height - distance * 2;
 			
@@ -193,9 +193,8 @@ public class MenuPlaneSelect : MonoBehaviour {
 			buttonOSR71.pixelInset = new Rect(Screen.width * (gapButtonsY + gapButtons * 7),buttonHeight,buttonSizeY,buttonSizeX);
 			buttonOGalaxy9000.pixelInset = new Rect(Screen.width * (gapButtonsY + gapButtons * 8),buttonHeight,buttonSizeY,buttonSizeX);
 			
-			int aux = 3;
-			tabPassenger.transform.position = new Vector3(tabPassenger.transform.position.x,tabPassenger.transform.position.y,aux);
-			tabPassenger.pixelInset = new Rect(0,Screen.height * 0.514f,xDivisor * 1.5f,xDivisor * 1.5f);
+			tabPassenger.transform.position = new Vector3(tabPassenger.transform.position.x,tabPassenger.transform.position.y,3);
+			tabPassenger.pixelInset = new Rect(0,Screen.height * 0.514f,factor * 1.5f,factor * 1.5f);
 			unlockPassenger.pixelInset = new Rect(Screen.width * 0.32f,Screen.height * 0.6f,Screen.width * 0.1f,Screen.width * 0.05f);
 			
 			buttonHeight = Screen.height * 0.45f;
@@ -211,9 +210,8 @@ public class MenuPlaneSelect : MonoBehaviour {
 			buttonPDC10.pixelInset = new Rect(Screen.width * (gapButtonsY + gapButtons * 8),buttonHeight,buttonSizeY,buttonSizeX);
 			buttonPHawker4000.pixelInset = new Rect(Screen.width * (gapButtonsY + gapButtons * 9),buttonHeight,buttonSizeY,buttonSizeX);
 			
-			aux = 3;
-			tabCargo.transform.position = new Vector3(tabCargo.transform.position.x,tabCargo.transform.position.y,aux);
-			tabCargo.pixelInset = new Rect(0,Screen.height * 0.314f,xDivisor * 1.5f,xDivisor * 1.5f);
+			tabCargo.transform.position = new Vector3(tabCargo.transform.position.x,tabCargo.transform.position.y,3);
+			tabCargo.pixelInset = new Rect(0,Screen.height * 0.314f,factor * 1.5f,factor * 1.5f);
 			unlockCargo.pixelInset = new Rect(Screen.width * 0.45f,Screen.height * 0.6f,Screen.width * 0.1f,Screen.width * 0.05f);
 			
 			buttonHeight = Screen.height * 0.25f;
@@ -229,9 +227,8 @@ public class MenuPlaneSelect : MonoBehaviour {
 			buttonCHC130.pixelInset = new Rect(Screen.width * (gapButtonsY + gapButtons * 8),buttonHeight,buttonSizeY,buttonSizeX);
 			buttonCIL76.pixelInset = new Rect(Screen.width * (gapButtonsY + gapButtons * 9),buttonHeight,buttonSizeY,buttonSizeX);
 			
-			aux = 3;
-			tabMilitary.transform.position = new Vector3(tabMilitary.transform.position.x,tabMilitary.transform.position.y,aux);
-			tabMilitary.pixelInset = new Rect(0,Screen.height * 0.114f,xDivisor * 1.5f,xDivisor * 1.5f);
+			tabMilitary.transform.position = new Vector3(tabMilitary.transform.position.x,tabMilitary.transform.position.y,3);
+			tabMilitary.pixelInset = new Rect(0,Screen.height * 0.114f,factor * 1.5f,factor * 1.5f);
 			unlockMilitary.pixelInset = new Rect(Screen.width * 0.58f,Screen.height * 0.6f,Screen.width * 0.1f,Screen.width * 0.05f);
 			
 			buttonHeight = Screen.height * 0.05f;

@@ -16,22 +16,22 @@ public class MissionScript : MonoBehaviour {
 		if((Game.destinationAirport >0)){
 			destination = GameObject.Find("Airport" + Game.destinationAirport + "SafeLandingZone");
 		}
-		Behaviour w = (Behaviour)GetComponent("GUITexture");
+		Behaviour indicator = (Behaviour)GetComponent("GUITexture");
 		if(Locks.device == Device.AndroidTablet || Locks.device == Device.iPad){
 			if(outlinedIndicator){
-				w.enabled = false;
+				indicator.enabled = false;
 				on=false;
 			}else{
-				w.enabled = true;
+				indicator.enabled = true;
 				on=true;
 			}
 		}else{
 			if(outlinedIndicator){
 				on=true;
-				w.enabled = true;
+				indicator.enabled = true;
 			}else{
 				on=false;
-				w.enabled = false;
+				indicator.enabled = false;
 			}
 		}
 	}

@@ -546,8 +546,7 @@ public class PlaneMovement : MonoBehaviour {
     this.settings.Crash();
     this.gameObject.SetActive(false);
 
-    GameObject clone;
-    clone = (GameObject)Instantiate(this.explosion);
+    GameObject clone = (GameObject)Instantiate(this.explosion);
     clone.transform.position = this.transform.position;
     this.settings.showExplosion(clone, 0.0f);
     if (this.settings.soundOn) {
@@ -569,8 +568,7 @@ public class PlaneMovement : MonoBehaviour {
     }
 
     if (explosion2) {
-        GameObject clone2;
-        clone2 = (GameObject)Instantiate(this.explosion2);
+        GameObject clone2 = (GameObject)Instantiate(this.explosion2);
         clone2.transform.position = this.transform.position;
         clone2.SetActive(true);
     }

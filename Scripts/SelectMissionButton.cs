@@ -21,8 +21,7 @@ public class SelectMissionButton : MonoBehaviour
 
 	public void Start()
 	{
-		GameObject lockContainer;
-		lockContainer = GameObject.Find("Locks");
+		GameObject lockContainer = GameObject.Find("Locks");
 		locks = (Locks)lockContainer.GetComponent(typeof(Locks)); //gets the lock script
 		acceptInput = true;
 	}

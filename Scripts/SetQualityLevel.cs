@@ -6,9 +6,7 @@ public class SetQualityLevel : MonoBehaviour
 {
 	public void Start () 
 	{
-        Device device = default(Device);
-        OS os = OS.Android;
-        Quality quality = default(Quality);
+        Quality quality;
         string operatingSystemName = SystemInfo.operatingSystem;
         if (!String.IsNullOrEmpty(operatingSystemName) && operatingSystemName.Contains("OS 4.0"))
         {
@@ -37,7 +35,6 @@ public class SetQualityLevel : MonoBehaviour
     else
         newLevel = "Highest";
 
-    bool hit = false;
     foreach (string qualityLevel in QualitySettings.names)
     {
         if (QualitySettings.GetQualityLevel() == index)
@@ -49,7 +46,6 @@ public class SetQualityLevel : MonoBehaviour
         if (qualityLevel.Equals(newLevel))
         {
             QualitySettings.SetQualityLevel(index, true);
-            hit = true;
             break;
         }
         index++;

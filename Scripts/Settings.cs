@@ -97,21 +97,21 @@ public class Settings : MonoBehaviour {
 		ChangePlane(planeIndex);
 		cameraIndex = 0;
 		crashed = false;
-		string s = PlayerPrefs.GetString("optionhelps");
-		if (s == "off")
+		string helpOption = PlayerPrefs.GetString("optionhelps");
+		if (helpOption == "off")
 			helpsOn = false;
 		else
 			helpsOn = true;
-		string s2 = PlayerPrefs.GetString("optionjoystick");
-		if (s2 == "reversed")
+		string joystickOption = PlayerPrefs.GetString("optionjoystick");
+		if (joystickOption == "reversed")
 			joystickReversed = true;
 		else
 			joystickReversed = false;
-		if (s2 == "accelerometerhigh") {
+		if (joystickOption == "accelerometerhigh") {
 			accelerometer = true;
 			accelerometerLowSensitivity = false;
 		}
-		else if (s2 == "accelerometerlow") {
+		else if (joystickOption == "accelerometerlow") {
 			accelerometer = true;
 			accelerometerLowSensitivity = true;
 		}
@@ -133,8 +133,8 @@ public class Settings : MonoBehaviour {
 		stormEffect.stormy = false;
 		adjustFogDistance = false;
 		soundOn = true;
-		string s3 = PlayerPrefs.GetString("optionsound");
-		if (s3 == "off")
+		string soundOption = PlayerPrefs.GetString("optionsound");
+		if (soundOption == "off")
 			soundOn = false;
 		bool daySkyboxSet = false;
 		string sky = PlayerPrefs.GetString("optionenvironment");
@@ -236,7 +236,6 @@ public class Settings : MonoBehaviour {
 			SwitchSkybox(skybox);
 		}
 		foreach (Camera camera in cameras) {
-			AudioListener audioListener = (AudioListener) camera.gameObject.GetComponent(typeof(AudioListener));
 			AudioListener.pause = !soundOn;
 		}
 		if (soundOn) {
@@ -372,42 +371,38 @@ public class Settings : MonoBehaviour {
 		if (Game.lastPlaneLocation) {
 			target.transform.position = Game.lastPlanePosition;
 			target.transform.localRotation = Game.lastPlaneRotation;
-			float f = planeMovement.groundedRotation;
-        	Quaternion q1 = target.transform.rotation;
-        	Vector3 v = q1.eulerAngles;
-        	v.x = f;
-        	q1.eulerAngles = v;
-        	target.transform.rotation = q1;
+        	Quaternion rotation = target.transform.rotation;
+        	Vector3 euler = rotation.eulerAngles;
+        	euler.x = planeMovement.groundedRotation;
+        	rotation.eulerAngles = euler;
+        	target.transform.rotation = rotation;
 			Game.lastPlaneLocation = false;
 		}
 		else {
-			int a = Game.takeoffAirport;
-			if (a <= 0)
-				a = 1;
-			GameObject go = GameObject.Find("Airport" + a + "StartingPoint");
+			int airport = Game.takeoffAirport;
+			if (airport <= 0)
+				airport = 1;
+			GameObject go = GameObject.Find("Airport" + airport + "StartingPoint");
 			if (go) {
 				target.transform.position = go.transform.position;
-				float f = go.transform.localRotation.eulerAngles.z;
-        		Quaternion q1 = target.transform.localRotation;
-        		Vector3 v = q1.eulerAngles;
-        		v.z = f;
-        		q1.eulerAngles = v;
-        		target.transform.localRotation = q1;
-				float f1 = go.transform.localRotation.eulerAngles.y;
-        		Quaternion q2 = target.transform.localRotation;
-        		Vector3 v2 = q2.eulerAngles;
-        		v2.y = f1;
-        		q2.eulerAngles = v2;
-        		target.transform.localRotation = q2;
-				float f2 = planeMovement.groundedRotation;
-        		Quaternion q = target.transform.rotation;
-        		Vector3 v1 = q.eulerAngles;
-        		v1.x = f2;
-        		q.eulerAngles = v1;
-        		target.transform.rotation = q;
+        		Quaternion rotation = target.transform.localRotation;
+        		Vector3 euler = rotation.eulerAngles;
+        		euler.z = go.transform.localRotation.eulerAngles.z;
+        		rotation.eulerAngles = euler;
+        		target.transform.localRotation = rotation;
+        		rotation = target.transform.localRotation;
+        		euler = rotation.eulerAngles;
+        		euler.y = go.transform.localRotation.eulerAngles.y;
+        		rotation.eulerAngles = euler;
+        		target.transform.localRotation = rotation;
+        		rotation = target.transform.rotation;
+        		euler = rotation.eulerAngles;
+        		euler.x = planeMovement.groundedRotation;
+        		rotation.eulerAngles = euler;
+        		target.transform.rotation = rotation;
 			}
 			if (planeMovement.vtol) {
-				go = GameObject.Find("Airport" + a + "FinishPoint");
+				go = GameObject.Find("Airport" + airport + "FinishPoint");
 				target.transform.position = go.transform.position;
 			}
 		}
@@ -426,11 +421,8 @@ public class Settings : MonoBehaviour {
 		followHeightFactor = followHeightFactorArray[plane];
 		if (sky == "night" || sky == "storm" || sky == "fog") {
 			foreach (Transform child in target.transform) {
-				if (child is Transform) {
-					Transform lightTransform = (Transform) child;
-					if (lightTransform.name.EndsWith("Light"))
-						lightTransform.gameObject.SetActive(true);
-				}
+				if (child.name.EndsWith("Light"))
+					child.gameObject.SetActive(true);
 			}
 		}
 		if (sky == "night" || sky == "dusk" || sky == "storm" || sky == "fog") {

@@ -4,8 +4,7 @@ using System.Collections;
 [System.Serializable]
 public class UnlockAlertScript : MonoBehaviour {
 	public virtual float GetFactor () {
-		float factor = 1.0f;
-		factor = (Screen.height + Screen.width);
+		float factor = Screen.height + Screen.width;
 		factor /= 2;
 		factor *= 0.1f;
 		return factor;
