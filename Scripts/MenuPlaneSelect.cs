@@ -86,7 +86,7 @@ public class MenuPlaneSelect : MonoBehaviour {
 				}
 			}
 			
-			background.pixelInset = new Rect(0,0,(float)Screen.width,(float)Screen.height);
+			background.pixelInset = new Rect(0,0,Screen.width,Screen.height);
 			menuText.pixelInset = new Rect(Screen.width * 0.05f,Screen.height * 0.85f,Screen.width * 0.5f,Screen.width * 0.05f);
 			backgroundCoin.pixelInset = new Rect(Screen.width * 0.82f,Screen.height * 0.93f,factor * 2.5f,factor * 2.5f * 0.25f);
 			
@@ -177,7 +177,7 @@ public class MenuPlaneSelect : MonoBehaviour {
 
 			float distance = buttonSizeX * 0.15f;
 			
-			background.pixelInset = new Rect(0,0,(float)Screen.width,(float)Screen.height);
+			background.pixelInset = new Rect(0,0,Screen.width,Screen.height);
 			menuText.pixelInset = new Rect(Screen.width * 0.05f,Screen.height * 0.9f,Screen.width * 0.5f,Screen.width * 0.05f);
 			backgroundCoin.pixelInset = new Rect(Screen.width * 0.82f,Screen.height * 0.93f,factor * 2.5f,factor * 2.5f * 0.25f);
 			

@@ -345,9 +345,9 @@ public class PlaneMovement : MonoBehaviour {
             if (this.speed > this.slowspeed) {
                 //Rotation back on the x axiz
                 // 0-90
-                if (this.rotationx > 0 && this.rotationx < 90) this.updownsoft = (float)this.rotationx *2.2f /100 * -1;
+                if (this.rotationx > 0 && this.rotationx < 90) this.updownsoft = this.rotationx *2.2f /100 * -1;
                 // 360-270
-                if (this.rotationx > 270) this.updownsoft = 7.92f - (float)this.rotationx*2.2f/100;
+                if (this.rotationx > 270) this.updownsoft = 7.92f - this.rotationx*2.2f/100;
             }
 
             if (this.rightleftsoft > 1) this.rightleftsoft = 1;
